@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
+
+namespace Tests
+{
+    /// <summary>
+    /// A virtual game controller attached through SDL, which MonoGame reads as a real pad.
+    /// Attach it after the game's constructor (SDL is initialised there).
+    /// </summary>
+    public sealed class Pad
+    {
+        public const int A = 0, B = 1, X = 2, Y = 3, Back = 4, Guide = 5, Start = 6,
+            LeftBumper = 9, RightBumper = 10, Up = 11, Down = 12, Left = 13, Right = 14;
+        public const int RightStickX = 2, RightTrigger = 5;
+
+        const string Sdl = "libSDL2-2.0.so.0";
+        [DllImport(Sdl)] static extern int SDL_JoystickAttachVirtual(int type, int axes, int buttons, int hats);
+        [DllImport(Sdl)] static extern IntPtr SDL_JoystickOpen(int index);
+        [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
+        [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
+
+        readonly IntPtr m_Joystick;
+        readonly Dictionary<int, int> m_Releases = new Dictionary<int, int>();
+
+        public Pad()
+        {
+            m_Joystick = SDL_JoystickOpen(SDL_JoystickAttachVirtual(1, 6, 15, 0));
+        }
+
+        /// <summary>Holds a button down; returns the frames to wait for the game to see it.</summary>
+        public int Hold(int button, bool down = true)
+        {
+            SDL_JoystickSetVirtualButton(m_Joystick, button, (byte)(down ? 1 : 0));
+            return 10;
+        }
+
+        public int Release(int button)
+        {
+            return Hold(button, false);
+        }
+
+        /// <summary>Presses a button for some frames and releases it; returns the frames to wait.</summary>
+        public int Tap(int button, int frames = 10)
+        {
+            Hold(button);
+            m_Releases[button] = frames;
+            return frames + 10;
+        }
+
+        public int Axis(int axis, short value)
+        {
+            SDL_JoystickSetVirtualAxis(m_Joystick, axis, value);
+            return 10;
+        }
+
+        internal void Tick()
+        {
+            foreach (int button in m_Releases.Keys.ToList())
+            {
+                if (--m_Releases[button] == 0)
+                {
+                    m_Releases.Remove(button);
+                    Release(button);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Runs a game with a script of pad actions: each yielded number is the frames to wait before
+    /// the script goes on. The game exits when the script ends; a script that runs too long fails.
+    /// </summary>
+    public sealed class Driver : GameComponent
+    {
+        readonly IEnumerator<int> m_Script;
+        readonly List<Pad> m_Pads = new List<Pad>();
+        int m_Wait;
+        int m_Frames;
+
+        Driver(Game game, Func<Driver, IEnumerable<int>> script)
+            : base(game)
+        {
+            m_Script = script(this).GetEnumerator();
+        }
+
+        public Pad AddPad()
+        {
+            Pad pad = new Pad();
+            m_Pads.Add(pad);
+            return pad;
+        }
+
+        public override void Update(GameTime gameTime)
+        {
+            m_Pads.ForEach(p => p.Tick());
+            if (++m_Frames > 20000)
+                throw new TimeoutException("script still running after 20000 frames");
+            if (m_Wait-- > 0)
+                return;
+            if (m_Script.MoveNext())
+                m_Wait = m_Script.Current;
+            else
+                Game.Exit();
+        }
+
+        /// <summary>
+        /// Runs the game until the script ends, then signs every profile out of the stand-in so
+        /// the next game starts with nobody signed in.
+        /// </summary>
+        public static void Run(Game game, Func<Driver, IEnumerable<int>> script)
+        {
+            try
+            {
+                Driver driver = new Driver(game, script);
+                driver.AddPad();
+                game.Components.Add(driver);
+                // One update a drawn frame, so a pad change is seen by exactly the next update.
+                game.IsFixedTimeStep = false;
+                game.Run();
+            }
+            finally
+            {
+                for (PlayerIndex pad = PlayerIndex.One; pad <= PlayerIndex.Four; pad++)
+                    if (Gamer.SignedInGamers[pad] != null)
+                        SignedInGamer.SignOut(pad);
+                game.Dispose();
+            }
+        }
+
+        public Pad this[int pad]
+        {
+            get { return m_Pads[pad]; }
+        }
+
+        /// <summary>Reads a private field of the game's own objects.</summary>
+        public static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+    }
+}
