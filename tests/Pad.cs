@@ -5,6 +5,8 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Media;
 
 namespace Tests
 {
@@ -129,12 +131,26 @@ namespace Tests
                     if (Gamer.SignedInGamers[pad] != null)
                         SignedInGamer.SignOut(pad);
                 game.Dispose();
+                // The disposed game's GL context is queued for deletion on the next game's
+                // device, after its X display has closed, which crashes: leave it instead.
+                ((List<IntPtr>)typeof(GraphicsDevice).GetField("_disposeContexts", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+                // The games subscribe to these static events and never leave them: a disposed
+                // game must not answer the next game's events.
+                ClearEvent(typeof(SignedInGamer), "SignedIn");
+                ClearEvent(typeof(SignedInGamer), "SignedOut");
+                ClearEvent(typeof(MediaPlayer), "MediaStateChanged");
+                MediaPlayer.Stop();
             }
         }
 
         public Pad this[int pad]
         {
             get { return m_Pads[pad]; }
+        }
+
+        static void ClearEvent(Type type, string name)
+        {
+            type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         }
 
         /// <summary>Reads a private field of the game's own objects.</summary>

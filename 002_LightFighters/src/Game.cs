@@ -957,7 +957,7 @@ namespace Light_Fighters
             return p;
         }
 
-        internal PostGameStatManager PostGameStatManager
+        internal List<StatsManager> PostGameStatManager
         {
             get { return m_PostGameMenu.StatManager; }
         }

@@ -16,8 +16,9 @@ namespace Light_Fighters
         ReleasedDown,
         ReleasedLeft,
         ReleasedRight,
+        FireAltActive = 8,
         /// <summary>
-        /// Explicitly 9, so 8 is unused; the members after it continue from 10 to 15.
+        /// Explicitly 9, after FireAltActive at 8; the members after it continue from 10 to 15.
         /// </summary>
         ReleasedLeftBumper = 9,
         HoldingA,
