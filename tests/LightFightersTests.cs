@@ -22,7 +22,7 @@ namespace Tests
         }
 
         /// <summary>Waits for the loading thread, then signs Player1 in with a short A press.</summary>
-        static IEnumerable<int> SignIn(GameMain game, Driver pads)
+        static IEnumerable<object> SignIn(GameMain game, Driver pads)
         {
             while (!Driver.Field<bool>(game, "ContentLoaded") || !Driver.Field<bool>(game, "DidCreateMenus"))
                 yield return 1;
@@ -35,10 +35,9 @@ namespace Tests
             GameMain game = new GameMain();
             Driver.Run(game, Script);
 
-            IEnumerable<int> Script(Driver pads)
+            IEnumerable<object> Script(Driver pads)
             {
-                foreach (int wait in SignIn(game, pads))
-                    yield return wait;
+                yield return SignIn(game, pads);
                 Assert.Equal(MediaState.Playing, MediaPlayer.State);
                 Assert.Equal(PlayMode.Playlist, GameMain.AudioManager.PlayMode);
                 Assert.Equal("Entrance", GameMain.AudioManager.SongName);

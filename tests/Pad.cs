@@ -74,20 +74,21 @@ namespace Tests
     }
 
     /// <summary>
-    /// Runs a game with a script of pad actions: each yielded number is the frames to wait before
-    /// the script goes on. The game exits when the script ends; a script that runs too long fails.
+    /// Runs a game with a script of pad actions: a yielded number is the frames to wait before the
+    /// script goes on, a yielded script runs in place. The game exits when the script ends; a
+    /// script that runs too long fails.
     /// </summary>
     public sealed class Driver : GameComponent
     {
-        readonly IEnumerator<int> m_Script;
+        readonly Stack<IEnumerator<object>> m_Scripts = new Stack<IEnumerator<object>>();
         readonly List<Pad> m_Pads = new List<Pad>();
         int m_Wait;
         int m_Frames;
 
-        Driver(Game game, Func<Driver, IEnumerable<int>> script)
+        Driver(Game game, Func<Driver, IEnumerable<object>> script)
             : base(game)
         {
-            m_Script = script(this).GetEnumerator();
+            m_Scripts.Push(script(this).GetEnumerator());
         }
 
         public Pad AddPad()
@@ -104,17 +105,26 @@ namespace Tests
                 throw new TimeoutException("script still running after 20000 frames");
             if (m_Wait-- > 0)
                 return;
-            if (m_Script.MoveNext())
-                m_Wait = m_Script.Current;
-            else
-                Game.Exit();
+            while (m_Scripts.Count > 0)
+            {
+                if (!m_Scripts.Peek().MoveNext())
+                    m_Scripts.Pop();
+                else if (m_Scripts.Peek().Current is IEnumerable<object> inner)
+                    m_Scripts.Push(inner.GetEnumerator());
+                else
+                {
+                    m_Wait = (int)m_Scripts.Peek().Current;
+                    return;
+                }
+            }
+            Game.Exit();
         }
 
         /// <summary>
         /// Runs the game until the script ends, then signs every profile out of the stand-in so
         /// the next game starts with nobody signed in.
         /// </summary>
-        public static void Run(Game game, Func<Driver, IEnumerable<int>> script)
+        public static void Run(Game game, Func<Driver, IEnumerable<object>> script)
         {
             try
             {
@@ -156,7 +166,10 @@ namespace Tests
         /// <summary>Reads a private field of the game's own objects.</summary>
         public static T Field<T>(object target, string name)
         {
-            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+            Type type = target.GetType();
+            while (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) == null)
+                type = type.BaseType;
+            return (T)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
@@ -10,12 +11,6 @@ namespace Tests
     [Collection("Games")]
     public class TurretBattlefieldTests
     {
-        static GameMain NewGame()
-        {
-            GameMain game = new GameMain();
-            return game;
-        }
-
         static List<SetupMenu> Menus(GameMain game)
         {
             return Driver.Field<List<SetupMenu>>(game, "MenuList");
@@ -23,28 +18,182 @@ namespace Tests
 
         static SetupMenu VisibleMenu(GameMain game)
         {
-            return Menus(game).First(m => m.IsVisible);
+            return Menus(game).FirstOrDefault(m => m.IsVisible);
+        }
+
+        static string Selected(GameMain game)
+        {
+            return VisibleMenu(game).ItemList.Single(i => i.IsSelected).Text;
+        }
+
+        /// <summary>
+        /// A short A press: the stand-in signs in on the next update, and a held A would then also
+        /// choose the first menu item.
+        /// </summary>
+        static IEnumerable<object> SignIn(Driver pads)
+        {
+            yield return 10;
+            yield return pads[0].Tap(Pad.A, 1);
+        }
+
+        /// <summary>From the main menu, opens a main menu item and then one of its items.</summary>
+        static IEnumerable<object> Open(Driver pads, int mainDowns, int itemDowns)
+        {
+            for (int i = 0; i < mainDowns; i++)
+                yield return pads[0].Tap(Pad.Down);
+            yield return pads[0].Tap(Pad.A);
+            for (int i = 0; i < itemDowns; i++)
+                yield return pads[0].Tap(Pad.Down);
+            yield return pads[0].Tap(Pad.A);
+        }
+
+        static IEnumerable<object> UntilPlaying(GameMain game)
+        {
+            while (!game.ActiveGame.IsInGame)
+                yield return 1;
+        }
+
+        static IEnumerable<object> Hold(Pad pad, int button, int frames)
+        {
+            pad.Hold(button);
+            yield return frames;
+            yield return pad.Release(button);
+        }
+
+        static IEnumerable<object> UntilPostGame(GameMain game)
+        {
+            while (game.ActiveGame.GameState != GameState.PostGame)
+                yield return 1;
+        }
+
+        static void Run(Func<GameMain, Driver, IEnumerable<object>> script)
+        {
+            GameMain game = new GameMain();
+            Driver.Run(game, pads => script(game, pads));
         }
 
         [Fact]
-        public void StartsAndSignsInWithAToTheMainMenu()
+        public void SignsInWithAToTheMainMenuAndBackExits()
         {
-            GameMain game = NewGame();
-            Driver.Run(game, Script);
+            bool ranOn = false;
+            Run(Script);
+            Assert.False(ranOn);
 
-            IEnumerable<int> Script(Driver pads)
+            IEnumerable<object> Script(GameMain game, Driver pads)
             {
                 yield return 10;
                 Assert.True(game.NeedsSignIn);
                 Assert.Null(Gamer.SignedInGamers[PlayerIndex.One]);
-                // A short press: the stand-in signs in on the next update, and a held A would
-                // then also choose the first menu item.
-                yield return pads[0].Tap(Pad.A, 1);
+                yield return SignIn(pads);
                 Assert.False(game.NeedsSignIn);
                 Assert.Equal(PlayerIndex.One, game.LeftPlayer.PlayerIndex);
                 Assert.Equal("Player1", Gamer.SignedInGamers[PlayerIndex.One].Gamertag);
                 Assert.Equal(new[] { "Single Player", "Multiplayer", "Help", "Settings", "Purchase" },
                     VisibleMenu(game).ItemList.Select(i => i.Text));
+                yield return pads[0].Tap(Pad.Back);
+                yield return 100;
+                ranOn = true;
+            }
+        }
+
+        [Fact]
+        public void MenusMoveOpenAndGoBack()
+        {
+            Run(Script);
+
+            IEnumerable<object> Script(GameMain game, Driver pads)
+            {
+                yield return SignIn(pads);
+                yield return pads[0].Tap(Pad.Down);
+                Assert.Equal("Multiplayer", Selected(game));
+                yield return pads[0].Tap(Pad.Up);
+                yield return pads[0].Tap(Pad.Up);
+                Assert.Equal("Purchase", Selected(game));
+                yield return pads[0].Tap(Pad.Down);
+                yield return pads[0].Tap(Pad.A);
+                Assert.Equal(MenuType.SinglePlayer, VisibleMenu(game).Type);
+                Assert.Equal(new[] { "Tournament", "Meteor Defense", "Quick Match" }, VisibleMenu(game).ItemList.Select(i => i.Text));
+                yield return pads[0].Tap(Pad.B);
+                Assert.Equal(MenuType.Main, VisibleMenu(game).Type);
+                yield return pads[0].Tap(Pad.Down);
+                yield return pads[0].Tap(Pad.A);
+                Assert.Equal(MenuType.MultiPlayer, VisibleMenu(game).Type);
+                yield return pads[0].Tap(Pad.B);
+                Assert.Equal(MenuType.Main, VisibleMenu(game).Type);
+            }
+        }
+
+        [Fact]
+        public void QuickMatchIsPlayedToItsPostGameAndBack()
+        {
+            Run(Script);
+
+            IEnumerable<object> Script(GameMain game, Driver pads)
+            {
+                Pad pad = pads[0];
+                yield return SignIn(pads);
+                yield return Open(pads, 0, 2);
+                QuickMatch match = Assert.IsType<QuickMatch>(game.ActiveGame);
+                TurretSelectionMenu selection = (TurretSelectionMenu)match.PreGameMenu;
+                Turret first = selection.SelectedTurret;
+                yield return pad.Tap(Pad.Right);
+                Assert.NotSame(first, selection.SelectedTurret);
+                Turret chosen = selection.SelectedTurret;
+                yield return pad.Tap(Pad.A);
+                Assert.Same(chosen, match.LeftTurret);
+                yield return UntilPlaying(game);
+                Turret left = match.LeftTurret, right = match.RightTurret;
+
+                // Movement is held to 125..594.
+                yield return Hold(pad, Pad.Up, 200);
+                Assert.Equal(125, left.Position.Y);
+                yield return Hold(pad, Pad.Down, 200);
+                Assert.Equal(594, left.Position.Y);
+                while (left.Position.Y > 300)
+                {
+                    pad.Hold(Pad.Up);
+                    yield return 1;
+                }
+                yield return pad.Release(Pad.Up);
+
+                // A charge of up to 25 fires small, up to 50 medium, above that large.
+                (float charge, WeaponSize size)[] shots = { (0, WeaponSize.Small), (20, WeaponSize.Small), (45, WeaponSize.Medium), (70, WeaponSize.Large) };
+                foreach (var shot in shots)
+                {
+                    Bullet last = left.Bullets.LastOrDefault();
+                    pad.Hold(Pad.A);
+                    do
+                        yield return 1;
+                    while (left.ChargeValue < shot.charge);
+                    float energy = left.Energy.EnergyPoints;
+                    yield return pad.Release(Pad.A);
+                    Assert.NotSame(last, left.Bullets.Last());
+                    Assert.Equal(shot.size, left.Bullets.Last().BulletGrade);
+                    Assert.True(left.Energy.EnergyPoints < energy);
+                }
+                while (right.Health.HealthPoints > 80)
+                    yield return 1;
+                Assert.Equal(80, right.Health.HealthPoints);
+
+                // A shot needs more than 5 energy.
+                left.Energy.EnergyPoints = 4;
+                int before = left.Bullets.Count;
+                yield return pad.Tap(Pad.A, 1);
+                Assert.Equal(before, left.Bullets.Count);
+
+                while (!right.IsDead)
+                {
+                    left.Energy.EnergyPoints = 150;
+                    yield return pad.Tap(Pad.A, 1);
+                }
+                yield return UntilPostGame(game);
+                PostGameMenu stats = Driver.Field<PostGameMenu>(match, "m_PostGameMenu");
+                Stat dealt = stats.StatManager[0].Stats.First(s => s.StatType == StatType.DamageDealt);
+                Assert.True(Convert.ToInt32(dealt.Value) >= 100);
+                yield return pad.Tap(Pad.A);
+                Assert.Null(game.ActiveGame);
+                Assert.Equal(MenuType.Main, VisibleMenu(game).Type);
+                Assert.True(VisibleMenu(game).ItemList.First().IsSelected);
             }
         }
     }

@@ -213,12 +213,6 @@ namespace Turret_Battlefield_Reloaded
                 }
             }
 
-            //if an instance of any GameInstance (Skirmish, MeteorDeffense, Tournament) and not in paused publish gameTime to game objects
-            if (IsInGame && !m_IsPaused)
-            {
-                ActiveGame.Update(gameTime);
-            }
-
             // The guide pause check runs every update, so opening the system overlay mid-match
             // pauses it without any pad input.
             CheckPauseGuide(); //verifies if user brought up the guide
@@ -517,12 +511,12 @@ namespace Turret_Battlefield_Reloaded
                 {
                     // In pre-game with the second slot empty, Start from another pad either lets a
                     // signed-in gamer join as the right player or opens sign-in.
-                    if (ActiveGame.GameState == GameState.PreGame && RightPlayer == null)
+                    if (ActiveGame.GameState == GameState.PreGame && RightPlayer == null && playerIndx != LeftPlayer.PlayerIndex)
                     {
                         if (Gamer.SignedInGamers[playerIndx] != null) //if is in pre-game and the gamer has signed-in then the game starts whiwh the actions from above pre-game statement, if a gamer is present, then start hte game
                         {
-                            // The left player's own Start is ignored here so that it cannot take
-                            // the right slot too.
+                            // The left player's own Start toggles the pause below, so it cannot
+                            // take the right slot too.
                             if (playerIndx != LeftPlayer.PlayerIndex)
                             {
                                 ActiveGame.HandleAction(playerIndx, GameAction.PressedStart);
@@ -556,7 +550,7 @@ namespace Turret_Battlefield_Reloaded
             // A on xbox
             if ((GamePad.GetState(playerIndx).IsButtonDown(Buttons.A) && !oldState.IsButtonDown(Buttons.A))
                 ||
-                (GamePad.GetState(playerIndx).IsButtonDown(Buttons.A) && IsInGame && ActiveGame.GameState == GameState.Started))
+                (GamePad.GetState(playerIndx).IsButtonDown(Buttons.A) && IsInGame && !m_IsPaused && ActiveGame.GameState == GameState.Started))
             {
                 // The pad that first presses A while signed in becomes the left player.
                 if (NeedsSignIn) //couldn't bring up a login (user profile) at game start
@@ -594,6 +588,14 @@ namespace Turret_Battlefield_Reloaded
                             else if (ActiveGame.GameState == GameState.PreGame)
                             {
                                 ActiveGame.HandleAction(playerIndx, GameAction.ReleasedA);
+                            }
+                            else if (ActiveGame.GameState == GameState.PostGame)
+                            {
+                                // A leaves the post-game screen as the pause menu's "Leave Game" does.
+                                ActiveGame = Game.None;
+                                MenuList.First(m => m.Type == MenuType.Main).IsVisible = true;
+                                MenuList.First(m => m.IsVisible).ItemList.First().IsSelected = true;
+                                RightPlayer = null;
                             }
                         }
                     }

@@ -89,9 +89,8 @@ namespace Turret_Battlefield_Reloaded
 
             if (GameState == GameState.Started)
             {
-                // Only the left turret is updated here; the right turret gets no Update from this
-                // class.
                 LeftTurret.Update(gameTime);
+                RightTurret.Update(gameTime);
             }
 
             base.Update(gameTime);
