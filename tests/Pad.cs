@@ -89,6 +89,9 @@ namespace Tests
             : base(game)
         {
             m_Scripts.Push(script(this).GetEnumerator());
+            // Before the stand-in's component, so the script sees a guide that opens and closes
+            // within one update.
+            UpdateOrder = -1;
         }
 
         public Pad AddPad()
@@ -103,7 +106,7 @@ namespace Tests
             m_Pads.ForEach(p => p.Tick());
             if (++m_Frames > 20000)
                 throw new TimeoutException("script still running after 20000 frames");
-            if (m_Wait-- > 0)
+            if (m_Wait > 0 && --m_Wait > 0)
                 return;
             while (m_Scripts.Count > 0)
             {

@@ -196,5 +196,132 @@ namespace Tests
                 Assert.True(VisibleMenu(game).ItemList.First().IsSelected);
             }
         }
+    
+        [Fact]
+        public void SkirmishSecondPadSignsInJoinsReadiesAndFights()
+        {
+            Run(Script);
+
+            IEnumerable<object> Script(GameMain game, Driver pads)
+            {
+                Pad second = pads.AddPad();
+                yield return SignIn(pads);
+                yield return Open(pads, 1, 0);
+                Skirmish match = Assert.IsType<Skirmish>(game.ActiveGame);
+                yield return second.Tap(Pad.Start, 1);
+                Assert.NotNull(Gamer.SignedInGamers[PlayerIndex.Two]);
+                Assert.Null(game.RightPlayer);
+                yield return second.Tap(Pad.Start);
+                Assert.Equal(PlayerIndex.Two, game.RightPlayer.PlayerIndex);
+                Assert.Equal(PlayerIndex.Two, match.RightPlayerIndex);
+                SplitTurretSelectionMenu selection = (SplitTurretSelectionMenu)match.PreGameMenu;
+                yield return pads[0].Tap(Pad.A);
+                Assert.True(selection.IsLeftPlayerReady);
+                yield return pads[0].Tap(Pad.B);
+                Assert.False(selection.IsLeftPlayerReady);
+                yield return second.Tap(Pad.A);
+                yield return pads[0].Tap(Pad.A);
+                Assert.Equal(GameState.FadingOut, match.GameState);
+                yield return UntilPlaying(game);
+                yield return second.Tap(Pad.A, 1);
+                while (match.LeftTurret.Health.HealthPoints == 100)
+                    yield return 1;
+                Assert.Equal(95, match.LeftTurret.Health.HealthPoints);
+                match.LeftTurret.Health.LoseHealth(90);
+                yield return second.Tap(Pad.A, 1);
+                yield return UntilPostGame(game);
+                Assert.True(match.LeftTurret.IsDead);
+            }
+        }
+
+        [Theory]
+        [InlineData(0, typeof(Tournament))]
+        [InlineData(1, typeof(MeteorDefense))]
+        public void SinglePlayerModeOpensTurretSelectionAndLeaveGameReturns(int item, Type mode)
+        {
+            Run(Script);
+
+            IEnumerable<object> Script(GameMain game, Driver pads)
+            {
+                yield return SignIn(pads);
+                yield return Open(pads, 0, item);
+                Assert.IsType(mode, game.ActiveGame);
+                Assert.IsType<TurretSelectionMenu>(game.ActiveGame.PreGameMenu);
+                yield return pads[0].Tap(Pad.Start);
+                Assert.Equal(MenuType.Pause, VisibleMenu(game).Type);
+                yield return pads[0].Tap(Pad.Up);
+                yield return pads[0].Tap(Pad.Up);
+                Assert.Equal("Leave Game", Selected(game));
+                yield return pads[0].Tap(Pad.A);
+                Assert.Null(game.ActiveGame);
+                Assert.Equal(MenuType.Main, VisibleMenu(game).Type);
+            }
+        }
+
+        [Fact]
+        public void PauseMenuResumesAndTheGuidePauses()
+        {
+            Run(Script);
+
+            IEnumerable<object> Script(GameMain game, Driver pads)
+            {
+                Pad pad = pads[0];
+                yield return SignIn(pads);
+                yield return Open(pads, 0, 2);
+                yield return pad.Tap(Pad.A);
+                yield return UntilPlaying(game);
+                yield return pad.Hold(Pad.A);
+                yield return pad.Tap(Pad.Start);
+                Assert.Equal(MenuType.Pause, VisibleMenu(game).Type);
+                Assert.Equal("Return to Game", Selected(game));
+                yield return pad.Release(Pad.A);
+                Assert.Equal(MenuType.Pause, VisibleMenu(game).Type);
+                yield return pad.Tap(Pad.A);
+                Assert.Null(VisibleMenu(game));
+                yield return pad.Tap(Pad.Start);
+                yield return pad.Tap(Pad.Start);
+                Assert.Null(VisibleMenu(game));
+                yield return pad.Tap(Pad.Guide);
+                Assert.True(Guide.IsVisible);
+                Assert.Equal(MenuType.Pause, VisibleMenu(game).Type);
+                yield return pad.Tap(Pad.Guide);
+                Assert.False(Guide.IsVisible);
+                yield return pad.Tap(Pad.Up);
+                yield return pad.Tap(Pad.Up);
+                yield return pad.Tap(Pad.A);
+                Assert.Null(game.ActiveGame);
+                Assert.Equal(MenuType.Main, VisibleMenu(game).Type);
+            }
+        }
+
+        [Fact]
+        public void PurchaseOpensTheMarketplaceAndStaysInTrialUntilBought()
+        {
+            try
+            {
+                Run(Script);
+            }
+            finally
+            {
+                Guide.IsTrialMode = true;
+            }
+
+            IEnumerable<object> Script(GameMain game, Driver pads)
+            {
+                yield return SignIn(pads);
+                for (int i = 0; i < 4; i++)
+                    yield return pads[0].Tap(Pad.Down);
+                pads[0].Hold(Pad.A);
+                while (!Guide.IsVisible)
+                    yield return 1;
+                yield return pads[0].Release(Pad.A);
+                Assert.False(Guide.IsVisible);
+                Assert.True(Guide.IsTrialMode);
+                Assert.Equal("Purchase", VisibleMenu(game).ItemList.Last().Text);
+                Guide.IsTrialMode = false;
+                yield return 2;
+                Assert.Equal("Credits", VisibleMenu(game).ItemList.Last().Text);
+            }
+        }
     }
 }
