@@ -339,6 +339,9 @@ namespace Light_Fighters
                     MediaPlayer.Play(this.m_ShuffledSongList[this.m_PlayListIndex].Song);
                 }
             }
+
+            // Play on a playing song raises no state change to clear the flag.
+            this.m_WasUserInitiated = false;
         }
 
         /// <summary>
@@ -391,6 +394,9 @@ namespace Light_Fighters
                     MediaPlayer.Play(this.m_ShuffledSongList[this.m_PlayListIndex].Song);
                 }
             }
+
+            // Play on a playing song raises no state change to clear the flag.
+            this.m_WasUserInitiated = false;
         }
 
         internal Texture2D AlbumArtwork

@@ -462,12 +462,8 @@ namespace Light_Fighters
 
         internal void LoadContent(WeaponSize size)
         {
-            // Only the Small size gets a fixed texture. Other sizes fall back to the animation
-            // when drawn.
-            if (size == WeaponSize.Small)
-            {
-                this.Texture = ProjectileContentManager.NanoOrbTexture;
-            }            
+            // Every size gets the fixed texture: the Nano Orb has no animation.
+            this.Texture = ProjectileContentManager.NanoOrbTexture;
 
             this.Animation = ProjectileContentManager.NanoOrbAnimation;
         }

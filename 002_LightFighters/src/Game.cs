@@ -855,7 +855,7 @@ namespace Light_Fighters
                     bool IsCollision = false;
                     Matrix bulletTransform = Matrix.CreateTranslation(new Vector3(bullet.Position, 0));
 
-                    if (RightTurret.BoundingRectangle.Intersects(bullet.BoundingRectangle) && bullet.IsAlive)
+                    if (!RightTurret.AreShieldsUp && RightTurret.BoundingRectangle.Intersects(bullet.BoundingRectangle) && bullet.IsAlive)
                     {
                         if (IntersectPixels(bulletTransform, bullet.Width, bullet.Height, bullet.ColorData, spriteTransform,
                                 RightTurret.Texture.Width, RightTurret.Texture.Height, RightTurret.ColorData, isRunningSlowly))

@@ -1384,6 +1384,7 @@ namespace Light_Fighters
                         case MenuType.GalaxyRadio:
                             if (moveDirection == MenuMoveDirection.Back)
                             {
+                                HideAllMenus();
                                 MenuList.First(m => m.Type == MenuType.Main).IsVisible = true;
                                 // Leaving the radio stops album playback and goes back to the main
                                 // playlist, but only when music tracks are enabled.

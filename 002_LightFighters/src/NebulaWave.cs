@@ -66,7 +66,7 @@ namespace Light_Fighters
         {
             get 
             { 
-                return SoundContentManager.PlasmaBeamSound;
+                return SoundContentManager.NebulaWaveSound;
             }
         }
 

@@ -874,7 +874,7 @@ namespace Light_Fighters
             }
             else
             {
-                foreach (Asteroid a in Asteroids)
+                foreach (Asteroid a in Asteroids.Where(a => !a.IsDying))
                 {
                     Asteroid asteroid = a;
 
@@ -1233,8 +1233,8 @@ namespace Light_Fighters
 
         /// <summary>
         /// Weighted count of the asteroids on screen. Update compares it with the 25, 45, 50, 75
-        /// and 100 thresholds to decide how much to spawn. Example: 3 small asteroids give 3×2 +
-        /// 3×3 + 3×4 = 27.
+        /// and 100 thresholds to decide how much to spawn. Example: one asteroid of each size gives 2 +
+        /// 3 + 4 = 9.
         /// </summary>
         internal Int32 DangerLevel
         {
@@ -1242,8 +1242,8 @@ namespace Light_Fighters
             {
                 Int32 result = 0;
                 result += Asteroids.Where(a => a.Size == AsteroidSize.Small).Count() * 2;
-                result += Asteroids.Where(a => a.Size == AsteroidSize.Small).Count() * 3;
-                result += Asteroids.Where(a => a.Size == AsteroidSize.Small).Count() * 4;
+                result += Asteroids.Where(a => a.Size == AsteroidSize.Medium).Count() * 3;
+                result += Asteroids.Where(a => a.Size == AsteroidSize.Large).Count() * 4;
                 return result;
             }
         }

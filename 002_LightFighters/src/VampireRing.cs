@@ -32,11 +32,8 @@ namespace Light_Fighters
 
         internal void LoadContent(WeaponSize size)
         {
-            // Only small rings get a still texture. Every size uses the animation.
-            if (size == WeaponSize.Small)
-            {
-                Texture = ProjectileContentManager.VampireRingTexture;
-            }
+            // Every size gets the still texture: the ring has no animation.
+            Texture = ProjectileContentManager.VampireRingTexture;
             Animation = ProjectileContentManager.VampireRingAnimation;
         }
 
