@@ -23,15 +23,18 @@ namespace Tests
         const string Sdl = "libSDL2-2.0.so.0";
         [DllImport(Sdl)] static extern int SDL_JoystickAttachVirtual(int type, int axes, int buttons, int hats);
         [DllImport(Sdl)] static extern IntPtr SDL_JoystickOpen(int index);
+        [DllImport(Sdl)] static extern int SDL_JoystickDetachVirtual(int index);
         [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
         [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
 
         readonly IntPtr m_Joystick;
+        readonly int m_Index;
         readonly Dictionary<int, int> m_Releases = new Dictionary<int, int>();
 
         public Pad()
         {
-            m_Joystick = SDL_JoystickOpen(SDL_JoystickAttachVirtual(1, 6, 15, 0));
+            m_Index = SDL_JoystickAttachVirtual(1, 6, 15, 0);
+            m_Joystick = SDL_JoystickOpen(m_Index);
         }
 
         /// <summary>Holds a button down; returns the frames to wait for the game to see it.</summary>
@@ -58,6 +61,12 @@ namespace Tests
         {
             SDL_JoystickSetVirtualAxis(m_Joystick, axis, value);
             return 10;
+        }
+
+        /// <summary>Unplugs the pad.</summary>
+        public void Detach()
+        {
+            SDL_JoystickDetachVirtual(m_Index);
         }
 
         internal void Tick()
