@@ -108,5 +108,217 @@ namespace Tests
                 Assert.Equal(fired, Fired(left));
             }
         }
+    
+        static readonly Weapon[] SecondWeapons = { Weapon.NanoOrb, Weapon.VampireRing, Weapon.EmeraldBeam, Weapon.NebulaWave, Weapon.PlasmaBeam, Weapon.DrainingVortex };
+
+        [Theory]
+        [InlineData(0)]
+        [InlineData(1)]
+        [InlineData(2)]
+        [InlineData(3)]
+        [InlineData(4)]
+        [InlineData(5)]
+        public void XFiresTheRapidWeaponWhileHeldOrTheAltWeaponOnReleaseAtEverySize(int fighter)
+        {
+            Run(Script);
+
+            IEnumerable<object> Script(GameMain game, Driver pads)
+            {
+                yield return StartSkirmish(game, pads, 0, fighter);
+                Pad pad = pads[1];
+                Fighter right = game.ActiveGame.RightTurret;
+                Weapon weapon = SecondWeapons[fighter];
+                yield return pad.Tap(Pad.X);
+                Bullet shot = right.Bullets.Last(b => b.Type == weapon);
+                Assert.Same(typeof(SoundContentManager).GetField(weapon + "Sound", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null), shot.Sound);
+
+                // Fired while charged, the X weapon is large, and it flies and hits like the others.
+                pad.Hold(Pad.A);
+                yield return Until(() => right.ChargeValue > 25);
+                game.ActiveGame.HandleAction(PlayerIndex.Two, fighter >= 2 && fighter <= 4 ? GameAction.UsingRapidFireWeapon : GameAction.ReleasedAltWeapon);
+                shot = right.Bullets.Last();
+                Assert.Equal(weapon, shot.Type);
+                Assert.Equal(WeaponSize.Large, shot.BulletGrade);
+                yield return pad.Release(Pad.A);
+                yield return Until(() => game.ActiveGame.LeftTurret.Health.HealthPoints < 100);
+            }
+        }
+
+        [Fact]
+        public void BoostAndShieldsTakeEnergyNotHealth()
+        {
+            Run(Script);
+
+            IEnumerable<object> Script(GameMain game, Driver pads)
+            {
+                yield return StartSkirmish(game, pads, 0, 0);
+                Fighter left = game.ActiveGame.LeftTurret, right = game.ActiveGame.RightTurret;
+                float energy = left.Energy.EnergyPoints;
+                pads[0].Hold(Pad.B);
+                yield return 1;
+                Assert.True(left.IsBoosting);
+                Assert.True(left.Energy.EnergyPoints < energy);
+                yield return pads[0].Release(Pad.B);
+                yield return Until(() => left.Energy.EnergyPoints >= 100);
+
+                yield return pads[1].Axis(Pad.RightTrigger, 32767);
+                Assert.True(right.AreShieldsUp);
+                energy = right.Energy.EnergyPoints;
+                yield return pads[0].Tap(Pad.A, 1);
+                yield return Until(() => right.Energy.EnergyPoints < energy - 5);
+                Assert.Equal(100, right.Health.HealthPoints);
+                yield return pads[1].Axis(Pad.RightTrigger, -32768);
+                Assert.False(right.AreShieldsUp);
+            }
+        }
+
+        [Theory]
+        [InlineData(0, "Agility")]
+        [InlineData(1, "Heal")]
+        [InlineData(2, "Reflect")]
+        [InlineData(3, "Absorb")]
+        [InlineData(4, "Phase")]
+        [InlineData(5, "Distortion")]
+        public void RightBumperUsesTheSpecialAbilityFor60Energy(int fighter, string name)
+        {
+            SpecialAbility ability = Enum.Parse<SpecialAbility>(name);
+            Run(Script);
+
+            IEnumerable<object> Script(GameMain game, Driver pads)
+            {
+                yield return StartSkirmish(game, pads, fighter, 0);
+                Fighter left = game.ActiveGame.LeftTurret, right = game.ActiveGame.RightTurret;
+                Assert.Equal(ability, left.SpecialAbility);
+                left.Health.LoseHealth(30, AmorAbsorptionRate.Zero);
+                float energy = left.Energy.EnergyPoints;
+                yield return pads[0].Tap(Pad.RightBumper);
+                Assert.InRange(energy - left.Energy.EnergyPoints, 55, 60);
+                switch (ability)
+                {
+                    case SpecialAbility.Agility: Assert.Equal(6, left.Velocity); break;
+                    case SpecialAbility.Heal: Assert.Equal(80, left.Health.HealthPoints); break;
+                    case SpecialAbility.Reflect: Assert.True(left.IsReflecting); break;
+                    case SpecialAbility.Absorb: Assert.True(left.IsAbsorbing); break;
+                    case SpecialAbility.Phase: Assert.True(left.IsPhased); break;
+                    case SpecialAbility.Distortion: Assert.True(Driver.Field<TimeSpan>(right, "m_DistortionTimer") > TimeSpan.Zero); break;
+                }
+            }
+        }
+
+        [Theory]
+        [InlineData(0, Pad.X, "Tracking")]
+        [InlineData(4, Pad.A, "Freezing")]
+        [InlineData(5, Pad.X, "EnergyLeech")]
+        [InlineData(1, Pad.X, "HealthLeech")]
+        public void BulletAbilitiesTrackFreezeAndLeech(int fighter, int button, string name)
+        {
+            BulletAbility ability = Enum.Parse<BulletAbility>(name);
+            Run(Script);
+
+            IEnumerable<object> Script(GameMain game, Driver pads)
+            {
+                yield return StartSkirmish(game, pads, fighter, 0);
+                Fighter left = game.ActiveGame.LeftTurret, right = game.ActiveGame.RightTurret;
+                if (ability == BulletAbility.Tracking)
+                {
+                    pads[1].Hold(Pad.Down);
+                    yield return Until(() => right.Position.Y >= 450);
+                    yield return pads[1].Release(Pad.Down);
+                }
+                left.Health.LoseHealth(50, AmorAbsorptionRate.Zero);
+                float velocity = right.Velocity, rightEnergy = right.Energy.EnergyPoints, health = left.Health.HealthPoints;
+                yield return pads[0].Tap(button, 1);
+                Bullet shot = left.Bullets.Last();
+                Assert.Contains(ability, shot.AbilityList);
+                float y = shot.Position.Y;
+                yield return Until(() => right.Health.HealthPoints < 100);
+                switch (ability)
+                {
+                    case BulletAbility.Tracking: Assert.True(right.Position.Y > 400); break;
+                    case BulletAbility.Freezing: Assert.True(right.Velocity < velocity); break;
+                    case BulletAbility.EnergyLeech: Assert.True(right.Energy.EnergyPoints < rightEnergy - 5); break;
+                    case BulletAbility.HealthLeech: Assert.True(left.Health.HealthPoints > health); break;
+                }
+            }
+        }
+
+        [Fact]
+        public void AFighterDiesAtZeroHealthAndTheMatchEnds()
+        {
+            Run(Script);
+
+            IEnumerable<object> Script(GameMain game, Driver pads)
+            {
+                yield return StartSkirmish(game, pads, 0, 0);
+                Fighter right = game.ActiveGame.RightTurret;
+                right.Health.LoseHealth(99, AmorAbsorptionRate.Zero);
+                while (!right.IsDead)
+                    yield return pads[0].Tap(Pad.A, 1);
+                Assert.Equal(0, right.Health.HealthPoints);
+                yield return Until(() => game.ActiveGame.GameState == GameState.PostGame);
+                Assert.Equal("Player1", game.ActiveGame.StatsManager.Stats.First(s => s.StatType == StatType.Winner).Value);
+            }
+        }
+
+        [Fact]
+        public void TitanSkirmishSetsArmourAndRecharge()
+        {
+            Run(Script);
+
+            IEnumerable<object> Script(GameMain game, Driver pads)
+            {
+                yield return StartSkirmish(game, pads, 0, 0, 1);
+                Fighter left = Assert.IsType<TitanSkirmish>(game.ActiveGame).LeftTurret;
+                Assert.Equal(AmorAbsorptionRate.SeventyFive, left.ArmorPercent);
+                Assert.Equal(0.24f, left.EnergyRechargeRate);
+                yield return pads[1].Tap(Pad.A, 1);
+                Bullet shot = game.ActiveGame.RightTurret.Bullets.Last();
+                yield return Until(() => left.Health.HealthPoints < 100);
+                Assert.Equal(100 - shot.Damage / 4, left.Health.HealthPoints, 3);
+            }
+        }
+
+        [Theory]
+        [InlineData(0)]
+        [InlineData(2)]
+        public void TheComputerFighterMovesShieldsFiresAndUsesItsSpecial(int item)
+        {
+            Run(Script);
+
+            IEnumerable<object> Script(GameMain game, Driver pads)
+            {
+                Guide.IsTrialMode = false;
+                yield return SignIn(game, pads);
+                yield return Open(pads, 0, item);
+                yield return pads[0].Tap(Pad.A);
+                yield return Until(() => game.ActiveGame.IsInGame);
+                Fighter left = game.ActiveGame.LeftTurret, ai = game.ActiveGame.RightTurret;
+                Assert.True(ai.IsAI);
+                float y = ai.Position.Y;
+
+                // In line with the computer it fires.
+                while (Convert.ToInt32(ai.StatsManager.Stats.First(s => s.StatType == StatType.BulletsFired).Value) == 0)
+                {
+                    left.Health.AddHealth(100);
+                    left.Position = new Vector2(left.Position.X, ai.Position.Y);
+                    yield return 1;
+                }
+                Assert.NotEqual(y, ai.Position.Y);
+
+                // Out of line it saves energy; eight shots about to hit it raise its shields and
+                // its special.
+                left.Position = new Vector2(left.Position.X, ai.Position.Y > 360 ? 125 : 594);
+                yield return Until(() => ai.Energy.EnergyPoints >= 80);
+                for (int i = 0; i < 8; i++)
+                {
+                    left.Energy.AddEnergy(150);
+                    game.ActiveGame.HandleAction(PlayerIndex.One, GameAction.FiringBullet);
+                }
+                left.Bullets.ForEach(b => b.Position = new Vector2(ai.Position.X - 95, ai.Position.Y));
+                yield return 1;
+                Assert.True(ai.AreShieldsUp || ai.IsSpecialActive);
+                Assert.True(ai.IsSpecialActive);
+            }
+        }
     }
 }
