@@ -320,5 +320,117 @@ namespace Tests
                 Assert.True(ai.IsSpecialActive);
             }
         }
+    
+        static void Place(object thing, float x, float y)
+        {
+            Driver.SetField(thing, "m_PosX", x);
+            Driver.SetField(thing, "m_PosY", y);
+        }
+
+        static IEnumerable<object> ShootUntil(Fighter fighter, Pad pad, Func<bool> done)
+        {
+            while (!done())
+            {
+                fighter.Energy.AddEnergy(150);
+                yield return pad.Tap(Pad.A, 1);
+            }
+        }
+
+        [Fact]
+        public void MeteorDefenseColonyMinesPowerUpsBombsAndDanger()
+        {
+            Run(Script);
+
+            IEnumerable<object> Script(GameMain game, Driver pads)
+            {
+                Pad pad = pads[0];
+                yield return SignIn(game, pads);
+                yield return Open(pads, 0, 1);
+                MeteorDefense match = Assert.IsType<MeteorDefense>(game.ActiveGame);
+                yield return pad.Tap(Pad.A);
+                yield return Until(() => match.IsInGame);
+                Fighter left = match.LeftTurret;
+                float line = left.BarrelTipPosition.Y + 5;
+                List<Asteroid> asteroids = Driver.Field<List<Asteroid>>(match, "m_Asteroids");
+                List<Mine> mines = Driver.Field<List<Mine>>(match, "m_Mines");
+                List<PowerUp> powerUps = Driver.Field<List<PowerUp>>(match, "m_PowerUps");
+                Random random = new Random();
+
+                // The danger level weighs small, medium and large asteroids 2, 3 and 4.
+                asteroids.Clear();
+                foreach (AsteroidSize size in new[] { AsteroidSize.Small, AsteroidSize.Medium, AsteroidSize.Large, AsteroidSize.Large })
+                    asteroids.Add(new Asteroid(game.Content, size, random, Color.White));
+                Assert.Equal(13, match.DangerLevel);
+
+                // An asteroid reaching the colony costs its damage in health.
+                asteroids.Clear();
+                Asteroid colony = new Asteroid(game.Content, AsteroidSize.Small, random, Color.White) { Position = new Vector2(176, 600) };
+                asteroids.Add(colony);
+                float health = left.Health.HealthPoints;
+                yield return Until(() => colony.IsDying);
+                Assert.Equal(health - colony.Damage, left.Health.HealthPoints);
+
+                // A shot mine damages the asteroids near it.
+                asteroids.Clear();
+                Mine mine = new Mine();
+                Place(mine, 700, line);
+                mines.Add(mine);
+                Asteroid near = new Asteroid(game.Content, AsteroidSize.Large, random, Color.White) { Position = new Vector2(760, line + 110) };
+                asteroids.Add(near);
+                float nearHealth = near.Health;
+                yield return ShootUntil(left, pad, () => !mine.IsAlive);
+                Assert.True(near.Health < nearHealth);
+
+                // A shot health power-up gives 50 health.
+                left.Health.LoseHealth(60, AmorAbsorptionRate.Zero);
+                health = left.Health.HealthPoints;
+                PowerUp powerUp = new PowerUp(PowerUpType.Health, true);
+                Place(powerUp, 700, line);
+                powerUps.Add(powerUp);
+                yield return ShootUntil(left, pad, () => !powerUp.IsAlive);
+                Assert.Equal(health + 50, left.Health.HealthPoints);
+
+                // The left bumper drops a bomb that clears asteroids and mines.
+                int bombs = Driver.Field<int>(match, "m_BombCount");
+                Asteroid rock = new Asteroid(game.Content, AsteroidSize.Medium, random, Color.White);
+                asteroids.Add(rock);
+                mine = new Mine();
+                mines.Add(mine);
+                yield return pad.Tap(Pad.LeftBumper);
+                Assert.Equal(bombs - 1, Driver.Field<int>(match, "m_BombCount"));
+                Assert.False(rock.IsAlive);
+                Assert.False(mine.IsAlive);
+            }
+        }
+
+        [Fact]
+        public void TeamDefenseWeighsDangerBySizeAndTheRightPlayersShotsPassDyingAsteroids()
+        {
+            Run(Script);
+
+            IEnumerable<object> Script(GameMain game, Driver pads)
+            {
+                yield return StartSkirmish(game, pads, 0, 0, 2);
+                TeamDefense match = Assert.IsType<TeamDefense>(game.ActiveGame);
+                List<Asteroid> asteroids = Driver.Field<List<Asteroid>>(match, "m_Asteroids");
+                Random random = new Random();
+                asteroids.Clear();
+                foreach (AsteroidSize size in new[] { AsteroidSize.Small, AsteroidSize.Medium, AsteroidSize.Large, AsteroidSize.Large })
+                    asteroids.Add(new Asteroid(game.Content, size, random, Color.White));
+                Assert.Equal(13, match.DangerLevel);
+
+                Fighter right = match.RightTurret;
+                float line = right.BarrelTipPosition.Y + 5;
+                asteroids.Clear();
+                Asteroid dying = new Asteroid(game.Content, AsteroidSize.Small, random, Color.White) { Position = new Vector2(right.BarrelTipPosition.X + 60, line), IsDying = true, HasBegunDeath = true };
+                Asteroid live = new Asteroid(game.Content, AsteroidSize.Large, random, Color.White) { Position = new Vector2(right.BarrelTipPosition.X + 200, line) };
+                asteroids.Add(dying);
+                asteroids.Add(live);
+                float health = live.Health;
+                yield return pads[1].Tap(Pad.A, 1);
+                yield return 30;
+                Assert.True(live.Health < health);
+            }
+        }
     }
 }

@@ -498,5 +498,33 @@ namespace Tests
                 Assert.NotNull(Gamer.SignedInGamers[PlayerIndex.One]);
             }
         }
+    
+        [Fact]
+        public void MeteorDefenseShotsDestroyTheComingAsteroidsAndItEndsInItsRating()
+        {
+            Run(Script);
+
+            IEnumerable<object> Script(GameMain game, Driver pads)
+            {
+                yield return SignIn(game, pads);
+                yield return Open(pads, 0, 1);
+                MeteorDefense match = Assert.IsType<MeteorDefense>(game.ActiveGame);
+                yield return pads[0].Tap(Pad.A);
+                yield return Until(() => match.IsInGame);
+                List<Asteroid> asteroids = Driver.Field<List<Asteroid>>(match, "m_Asteroids");
+                yield return Until(() => asteroids.Count > 0);
+                Asteroid target = asteroids[0];
+                target.Position = new Vector2(600, match.LeftTurret.BarrelTipPosition.Y + 5);
+                while (!target.IsDying)
+                {
+                    match.LeftTurret.Energy.AddEnergy(150);
+                    yield return pads[0].Tap(Pad.A, 1);
+                }
+                Assert.True(Convert.ToInt32(match.StatsManager.Stats.First(s => s.StatType == StatType.AsteroidsDestroyed).Value) >= 1);
+                yield return Kill(game, match.LeftTurret);
+                Assert.Equal(1, match.SurvivalRating);
+                Assert.Contains(match.LeftTurret.StatsManager, match.PostGameStatManager);
+            }
+        }
     }
 }

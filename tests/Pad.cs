@@ -178,10 +178,21 @@ namespace Tests
         /// <summary>Reads a private field of the game's own objects.</summary>
         public static T Field<T>(object target, string name)
         {
+            return (T)FindField(target, name).GetValue(target);
+        }
+
+        /// <summary>Sets a private field of the game's own objects, to place them for a test.</summary>
+        public static void SetField(object target, string name, object value)
+        {
+            FindField(target, name).SetValue(target, value);
+        }
+
+        static FieldInfo FindField(object target, string name)
+        {
             Type type = target.GetType();
             while (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) == null)
                 type = type.BaseType;
-            return (T)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+            return type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
         }
     }
 }
