@@ -346,13 +346,16 @@ namespace Tests
                 Assert.Equal(MediaState.Paused, MediaPlayer.State);
                 yield return pad.Tap(Pad.A);
                 Assert.Equal(MediaState.Playing, MediaPlayer.State);
+                yield return pad.Tap(Pad.Right);
+                yield return pad.Tap(Pad.Right);
+                // Skipped just after a song starts, so no song end falls between the presses.
                 string song = GameMain.AudioManager.SongName;
-                yield return pad.Tap(Pad.Right);
-                yield return pad.Tap(Pad.Right);
-                yield return pad.Tap(Pad.A);
+                yield return Until(() => GameMain.AudioManager.SongName != song);
+                song = GameMain.AudioManager.SongName;
+                yield return pad.Tap(Pad.A, 2);
                 Assert.NotEqual(song, GameMain.AudioManager.SongName);
-                yield return pad.Tap(Pad.Left);
-                yield return pad.Tap(Pad.A);
+                yield return pad.Tap(Pad.Left, 2);
+                yield return pad.Tap(Pad.A, 2);
                 Assert.Equal(song, GameMain.AudioManager.SongName);
                 yield return pad.Tap(Pad.Right);
                 yield return pad.Tap(Pad.Right);
@@ -467,6 +470,9 @@ namespace Tests
                 yield return Open(pads, 0, 2);
                 yield return pad.Tap(Pad.A);
                 yield return Until(() => game.ActiveGame.IsInGame);
+                // Skipped back just after a song starts, so no song end falls inside the press.
+                song = GameMain.AudioManager.SongName;
+                yield return Until(() => GameMain.AudioManager.SongName != song);
                 song = GameMain.AudioManager.SongName;
                 yield return pad.Axis(Pad.RightStickX, -32768);
                 yield return pad.Axis(Pad.RightStickX, 0);
