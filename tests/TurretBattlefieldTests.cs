@@ -162,9 +162,15 @@ namespace Tests
                 {
                     Bullet last = left.Bullets.LastOrDefault();
                     pad.Hold(Pad.A);
+                    int frames = 0;
                     do
+                    {
                         yield return 1;
+                        frames++;
+                    }
                     while (left.ChargeValue < shot.charge);
+                    // One match update a frame: the charge grows by ChargeRate a frame.
+                    Assert.True(left.ChargeValue <= frames * left.ChargeRate);
                     float energy = left.Energy.EnergyPoints;
                     yield return pad.Release(Pad.A);
                     Assert.NotSame(last, left.Bullets.Last());
