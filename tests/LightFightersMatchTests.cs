@@ -289,9 +289,7 @@ namespace Tests
             {
                 Guide.IsTrialMode = false;
                 yield return SignIn(game, pads);
-                yield return Open(pads, 0, item);
-                yield return pads[0].Tap(Pad.A);
-                yield return Until(() => game.ActiveGame.IsInGame);
+                yield return StartSinglePlayer(game, pads, item);
                 Fighter left = game.ActiveGame.LeftTurret, ai = game.ActiveGame.RightTurret;
                 Assert.True(ai.IsAI);
                 float y = ai.Position.Y;
@@ -321,6 +319,13 @@ namespace Tests
             }
         }
     
+        static void OneSmallOneMediumTwoLarge(GameMain game, List<Asteroid> asteroids)
+        {
+            asteroids.Clear();
+            foreach (AsteroidSize size in new[] { AsteroidSize.Small, AsteroidSize.Medium, AsteroidSize.Large, AsteroidSize.Large })
+                asteroids.Add(new Asteroid(game.Content, size, new Random(), Color.White));
+        }
+
         static void Place(object thing, float x, float y)
         {
             Driver.SetField(thing, "m_PosX", x);
@@ -345,10 +350,8 @@ namespace Tests
             {
                 Pad pad = pads[0];
                 yield return SignIn(game, pads);
-                yield return Open(pads, 0, 1);
+                yield return StartSinglePlayer(game, pads, 1);
                 MeteorDefense match = Assert.IsType<MeteorDefense>(game.ActiveGame);
-                yield return pad.Tap(Pad.A);
-                yield return Until(() => match.IsInGame);
                 Fighter left = match.LeftTurret;
                 float line = left.BarrelTipPosition.Y + 5;
                 List<Asteroid> asteroids = Driver.Field<List<Asteroid>>(match, "m_Asteroids");
@@ -357,9 +360,7 @@ namespace Tests
                 Random random = new Random();
 
                 // The danger level weighs small, medium and large asteroids 2, 3 and 4.
-                asteroids.Clear();
-                foreach (AsteroidSize size in new[] { AsteroidSize.Small, AsteroidSize.Medium, AsteroidSize.Large, AsteroidSize.Large })
-                    asteroids.Add(new Asteroid(game.Content, size, random, Color.White));
+                OneSmallOneMediumTwoLarge(game, asteroids);
                 Assert.Equal(13, match.DangerLevel);
 
                 // An asteroid reaching the colony costs its damage in health.
@@ -414,9 +415,7 @@ namespace Tests
                 TeamDefense match = Assert.IsType<TeamDefense>(game.ActiveGame);
                 List<Asteroid> asteroids = Driver.Field<List<Asteroid>>(match, "m_Asteroids");
                 Random random = new Random();
-                asteroids.Clear();
-                foreach (AsteroidSize size in new[] { AsteroidSize.Small, AsteroidSize.Medium, AsteroidSize.Large, AsteroidSize.Large })
-                    asteroids.Add(new Asteroid(game.Content, size, random, Color.White));
+                OneSmallOneMediumTwoLarge(game, asteroids);
                 Assert.Equal(13, match.DangerLevel);
 
                 Fighter right = match.RightTurret;

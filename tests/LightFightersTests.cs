@@ -67,6 +67,14 @@ namespace Tests
                 yield return pads[0].Tap(Pad.A);
         }
 
+        /// <summary>From the main menu, starts a single player mode with the first fighter and waits for play.</summary>
+        internal static IEnumerable<object> StartSinglePlayer(GameMain game, Driver pads, int item)
+        {
+            yield return Open(pads, 0, item);
+            yield return pads[0].Tap(Pad.A);
+            yield return Until(() => game.ActiveGame.IsInGame);
+        }
+
         internal static IEnumerable<object> Until(Func<bool> done)
         {
             while (!done())
@@ -255,10 +263,8 @@ namespace Tests
             {
                 Guide.IsTrialMode = false;
                 yield return SignIn(game, pads);
-                yield return Open(pads, 0, 0);
+                yield return StartSinglePlayer(game, pads, 0);
                 Tournament tournament = Assert.IsType<Tournament>(game.ActiveGame);
-                yield return pads[0].Tap(Pad.A);
-                yield return Until(() => tournament.IsInGame);
                 Assert.IsType<Falcon>(tournament.RightTurret);
                 yield return Kill(game, tournament.RightTurret);
                 Assert.True(tournament.DidWinLastRound);
@@ -406,9 +412,7 @@ namespace Tests
             {
                 Pad pad = pads[0];
                 yield return SignIn(game, pads);
-                yield return Open(pads, 0, 2);
-                yield return pad.Tap(Pad.A);
-                yield return Until(() => game.ActiveGame.IsInGame);
+                yield return StartSinglePlayer(game, pads, 2);
                 yield return pad.Tap(Pad.Start);
                 Assert.True(IsPaused(game));
                 Assert.Equal("Return to Game", Selected(game));
@@ -467,9 +471,7 @@ namespace Tests
                 song = GameMain.AudioManager.SongName;
                 yield return Until(() => GameMain.AudioManager.SongName != song);
                 Assert.Equal(MediaState.Playing, MediaPlayer.State);
-                yield return Open(pads, 0, 2);
-                yield return pad.Tap(Pad.A);
-                yield return Until(() => game.ActiveGame.IsInGame);
+                yield return StartSinglePlayer(game, pads, 2);
                 // Skipped back just after a song starts, so no song end falls inside the press.
                 song = GameMain.AudioManager.SongName;
                 yield return Until(() => GameMain.AudioManager.SongName != song);
@@ -513,10 +515,8 @@ namespace Tests
             IEnumerable<object> Script(GameMain game, Driver pads)
             {
                 yield return SignIn(game, pads);
-                yield return Open(pads, 0, 1);
+                yield return StartSinglePlayer(game, pads, 1);
                 MeteorDefense match = Assert.IsType<MeteorDefense>(game.ActiveGame);
-                yield return pads[0].Tap(Pad.A);
-                yield return Until(() => match.IsInGame);
                 List<Asteroid> asteroids = Driver.Field<List<Asteroid>>(match, "m_Asteroids");
                 yield return Until(() => asteroids.Count > 0);
                 Asteroid target = asteroids[0];
