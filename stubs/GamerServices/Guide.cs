@@ -1,13 +1,15 @@
 // Stand-in for XNA's Xbox Live Guide overlay and its GamerServicesComponent: the Guide button
 // (Buttons.BigButton) opens and closes it, X on a pad signs that pad in or out while it is open,
-// ShowSignIn signs in the first free connected pad, and the marketplace never sells: trial stays on.
+// ShowSignIn opens a sign-in pane for the free connected pad whose press opened it (else the lowest
+// free connected pad), which signs that pad in once it lets go of its buttons, so the press that
+// opened it never reaches the game; the marketplace never sells: trial stays on.
 using Microsoft.Xna.Framework.Input;
 
 namespace Microsoft.Xna.Framework.GamerServices
 {
     public static class Guide
     {
-        private static bool m_SignInPending;
+        private static PlayerIndex? m_SignInPad;
         private static bool m_ClosesOnUpdate;
 
         public static bool IsVisible { get; private set; }
@@ -22,8 +24,22 @@ namespace Microsoft.Xna.Framework.GamerServices
         public static void ShowSignIn(int paneCount, bool onlineOnly)
         {
             IsVisible = true;
-            m_SignInPending = true;
+            m_SignInPad = FreePad(true) ?? FreePad(false);
             m_ClosesOnUpdate = true;
+        }
+
+        /// <summary>
+        /// The lowest connected pad without a gamer; with pressing, only one with a button down.
+        /// </summary>
+        private static PlayerIndex? FreePad(bool pressing)
+        {
+            for (PlayerIndex pad = PlayerIndex.One; pad <= PlayerIndex.Four; pad++)
+            {
+                GamePadState state = GamePad.GetState(pad);
+                if (state.IsConnected && Gamer.SignedInGamers[pad] == null && (!pressing || state.Buttons != new GamePadButtons()))
+                    return pad;
+            }
+            return null;
         }
 
         public static void ShowMarketplace(PlayerIndex player)
@@ -34,20 +50,11 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         internal static void Update(GamePadState[] oldStates)
         {
-            if (m_ClosesOnUpdate)
+            if (m_ClosesOnUpdate && (m_SignInPad == null || GamePad.GetState(m_SignInPad.Value).Buttons == new GamePadButtons()))
             {
-                if (m_SignInPending)
-                {
-                    for (PlayerIndex pad = PlayerIndex.One; pad <= PlayerIndex.Four; pad++)
-                    {
-                        if (GamePad.GetState(pad).IsConnected && Gamer.SignedInGamers[pad] == null)
-                        {
-                            SignedInGamer.SignIn(pad);
-                            break;
-                        }
-                    }
-                }
-                m_SignInPending = false;
+                if (m_SignInPad != null && Gamer.SignedInGamers[m_SignInPad.Value] == null)
+                    SignedInGamer.SignIn(m_SignInPad.Value);
+                m_SignInPad = null;
                 m_ClosesOnUpdate = false;
                 IsVisible = false;
             }
