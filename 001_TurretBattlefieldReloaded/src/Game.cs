@@ -57,12 +57,12 @@ namespace Turret_Battlefield_Reloaded
         private PlayerIndex     m_WinnerIndex;
 
         /// <summary>
-        /// Only the left player index is set here; the right index keeps its default until a caller
-        /// assigns it.
+        /// Both player indexes are set here; a joining player later replaces the right one.
         /// </summary>
         public Game(PlayerIndex leftPlayerIndex, PlayerIndex rightPlayerIndex)
         {
             LeftPlayerIndex = leftPlayerIndex;
+            RightPlayerIndex = rightPlayerIndex;
 
             m_Levels        = new List<Level>();
 

@@ -601,7 +601,7 @@ namespace Turret_Battlefield_Reloaded
                     }
                 }
             }
-            else if (GamePad.GetState(playerIndx).IsButtonUp(Buttons.A) && IsInGame && ActiveGame.GameState == GameState.Started && oldState.IsButtonDown(Buttons.A))
+            else if (GamePad.GetState(playerIndx).IsButtonUp(Buttons.A) && IsInGame && !m_IsPaused && ActiveGame.GameState == GameState.Started && oldState.IsButtonDown(Buttons.A))
             {
                 ActiveGame.HandleAction(playerIndx, GameAction.ReleasedA); //make sure if buton is up but was down previously then register the button pressnot holded down
             }
