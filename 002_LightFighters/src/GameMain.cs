@@ -572,12 +572,14 @@ namespace Light_Fighters
         private void EndPause(bool userInitiated)
         {
             // A guide-initiated end leaves m_IsPaused set and the pause menu showing, so the
-            // player must resume from the menu.
+            // player must resume from the menu. Resuming leaves no pause screen up: the audio
+            // menu and the controls page opened from the pause menu close too.
             if (userInitiated)
             {
                 m_PausedForGuide = false;
                 m_IsPaused = false;
-                MenuList.First(m => m.Type == MenuType.Pause).IsVisible = false;
+                HideAllMenus();
+                m_ScreenShotViewer.IsVisable = false;
             }
 
             if (IsInGame && ActiveGame.GameState == GameState.Started)
@@ -1117,7 +1119,7 @@ namespace Light_Fighters
             }
 
             // user no longer pressing x
-            if (currentState.IsButtonUp(Buttons.X) && IsInGame && ActiveGame.GameState == GameState.Started && oldState.IsButtonDown(Buttons.X))
+            if (currentState.IsButtonUp(Buttons.X) && IsInGame && !m_IsPaused && ActiveGame.GameState == GameState.Started && oldState.IsButtonDown(Buttons.X))
             {
                 ActiveGame.HandleAction(playerIndex, GameAction.ReleasedAltWeapon);
             }
@@ -1131,7 +1133,7 @@ namespace Light_Fighters
                 // checked before use.
                 if (ActiveGame != null)
                 {
-                    if (ActiveGame.GameState == GameState.Started)
+                    if (ActiveGame.GameState == GameState.Started && !m_IsPaused)
                     {
                         ActiveGame.HandleAction(playerIndex, GameAction.UsingRapidFireWeapon);
                     }
@@ -1940,6 +1942,7 @@ namespace Light_Fighters
             // we need to reset the menu stack
             m_NeedsSignIn = true;
             HideAllMenus();
+            m_ScreenShotViewer.IsVisable = false;
             m_IsPaused = false;
             RightPlayer = null;
             m_Alerts.Clear();
