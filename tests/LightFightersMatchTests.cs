@@ -26,7 +26,7 @@ namespace Tests
             Pad second = pads.AddPad();
             yield return SignIn(game, pads);
             yield return Open(pads, 1, itemDowns);
-            yield return second.Tap(Pad.Start, 1);
+            yield return second.Tap(Pad.Start);
             yield return second.Tap(Pad.Start);
             for (int i = 0; i < left; i++)
                 yield return pads[0].Tap(Pad.Right);

@@ -47,12 +47,15 @@ namespace Tests
             return Driver.Field<bool>(game, "m_IsPaused");
         }
 
-        /// <summary>Waits for the loading thread, then signs Player1 in with a short A press.</summary>
+        /// <summary>
+        /// Waits for the loading thread, then signs Player1 in with an ordinary A press, held 20
+        /// frames: the stand-in signs in once A is up.
+        /// </summary>
         internal static IEnumerable<object> SignIn(GameMain game, Driver pads)
         {
             while (!Driver.Field<bool>(game, "ContentLoaded") || !Driver.Field<bool>(game, "DidCreateMenus"))
                 yield return 1;
-            yield return pads[0].Tap(Pad.A, 1);
+            yield return pads[0].Tap(Pad.A, 20);
         }
 
         /// <summary>From the main menu, opens a main menu item and then one of its items.</summary>
@@ -67,10 +70,12 @@ namespace Tests
                 yield return pads[0].Tap(Pad.A);
         }
 
-        /// <summary>From the main menu, starts a single player mode with the first fighter and waits for play.</summary>
-        internal static IEnumerable<object> StartSinglePlayer(GameMain game, Driver pads, int item)
+        /// <summary>From the main menu, starts a single player mode with fighter number fighter and waits for play.</summary>
+        internal static IEnumerable<object> StartSinglePlayer(GameMain game, Driver pads, int item, int fighter = 0)
         {
             yield return Open(pads, 0, item);
+            for (int i = 0; i < fighter; i++)
+                yield return pads[0].Tap(Pad.Right);
             yield return pads[0].Tap(Pad.A);
             yield return Until(() => game.ActiveGame.IsInGame);
         }
@@ -209,8 +214,9 @@ namespace Tests
                 yield return SignIn(game, pads);
                 yield return Open(pads, 1, 0);
                 Skirmish match = Assert.IsType<Skirmish>(game.ActiveGame);
-                yield return second.Tap(Pad.Start, 1);
+                yield return second.Tap(Pad.Start);
                 Assert.NotNull(Gamer.SignedInGamers[PlayerIndex.Two]);
+                Assert.Null(game.RightPlayer);
                 yield return second.Tap(Pad.Start);
                 Assert.Equal(PlayerIndex.Two, game.RightPlayer.PlayerIndex);
                 Assert.Equal(PlayerIndex.Two, match.RightPlayerIndex);
@@ -412,16 +418,29 @@ namespace Tests
             {
                 Pad pad = pads[0];
                 yield return SignIn(game, pads);
-                yield return StartSinglePlayer(game, pads, 2);
+                yield return StartSinglePlayer(game, pads, 2, 2);
+                Fighter aurora = Assert.IsType<Aurora>(game.ActiveGame.LeftTurret);
                 yield return pad.Tap(Pad.Start);
                 Assert.True(IsPaused(game));
                 Assert.Equal("Return to Game", Selected(game));
+                // Neither Aurora's held X weapon nor the X release fires while paused.
+                float energy = aurora.Energy.EnergyPoints;
+                yield return pad.Tap(Pad.X, 20);
+                Assert.Empty(aurora.Bullets);
+                Assert.Equal(energy, aurora.Energy.EnergyPoints);
                 yield return pad.Tap(Pad.A);
                 Assert.False(IsPaused(game));
+                // Start resumes from the audio menu and from the controls page, leaving neither up.
                 yield return pad.Tap(Pad.Start);
                 yield return pad.Tap(Pad.Down);
                 yield return pad.Tap(Pad.A);
                 Assert.Equal(MenuType.Audio, VisibleMenu(game).Type);
+                yield return pad.Tap(Pad.Start);
+                Assert.False(IsPaused(game));
+                Assert.Null(VisibleMenu(game));
+                yield return pad.Tap(Pad.Start);
+                yield return pad.Tap(Pad.Down);
+                yield return pad.Tap(Pad.A);
                 yield return pad.Tap(Pad.B);
                 Assert.Equal(MenuType.Pause, VisibleMenu(game).Type);
                 yield return pad.Tap(Pad.Down);
@@ -432,8 +451,13 @@ namespace Tests
                 yield return pad.Tap(Pad.B);
                 Assert.False(Viewer(game).IsVisable);
                 Assert.Equal(MenuType.Pause, VisibleMenu(game).Type);
+                yield return pad.Tap(Pad.Down);
+                yield return pad.Tap(Pad.Down);
+                yield return pad.Tap(Pad.A);
                 yield return pad.Tap(Pad.Start);
                 Assert.False(IsPaused(game));
+                Assert.Null(VisibleMenu(game));
+                Assert.False(Viewer(game).IsVisable);
                 yield return pad.Tap(Pad.Guide);
                 Assert.True(IsPaused(game));
                 yield return pad.Tap(Pad.Guide);
@@ -491,6 +515,7 @@ namespace Tests
             IEnumerable<object> Script(GameMain game, Driver pads)
             {
                 Pad pad = pads[0];
+                Pad second = pads.AddPad();
                 yield return SignIn(game, pads);
                 yield return Open(pads, 0, 2);
                 Assert.NotNull(game.ActiveGame);
@@ -501,9 +526,27 @@ namespace Tests
                 Assert.True(game.NeedsSignIn);
                 Assert.Equal(AlertType.SignOutDetected, Alerts(game).Single().Type);
                 yield return pad.Tap(Pad.Guide);
-                yield return pad.Tap(Pad.A, 1);
+                // A on the second pad signs that pad in as the host, and it drives the menus.
+                yield return second.Tap(Pad.A, 20);
                 Assert.False(game.NeedsSignIn);
-                Assert.NotNull(Gamer.SignedInGamers[PlayerIndex.One]);
+                Assert.Equal(PlayerIndex.Two, game.LeftPlayer.PlayerIndex);
+                Assert.Equal("Player2", Gamer.SignedInGamers[PlayerIndex.Two].Gamertag);
+                Assert.Null(Gamer.SignedInGamers[PlayerIndex.One]);
+                yield return second.Tap(Pad.B);
+                Assert.Empty(Alerts(game));
+                Assert.Equal(MenuType.Main, VisibleMenu(game).Type);
+                for (int i = 0; i < 3; i++)
+                    yield return second.Tap(Pad.Down);
+                Assert.Equal("Settings & Help", Selected(game));
+                yield return second.Tap(Pad.A);
+                Assert.Equal("Game Controls", Selected(game));
+                yield return second.Tap(Pad.A);
+                Assert.True(Viewer(game).IsVisable);
+                // Signed out from a help page, the title comes back with no page over it.
+                yield return second.Tap(Pad.Guide);
+                yield return second.Tap(Pad.X);
+                Assert.True(game.NeedsSignIn);
+                Assert.False(Viewer(game).IsVisable);
             }
         }
     

@@ -26,14 +26,11 @@ namespace Tests
             return VisibleMenu(game).ItemList.Single(i => i.IsSelected).Text;
         }
 
-        /// <summary>
-        /// A short A press: the stand-in signs in on the next update, and a held A would then also
-        /// choose the first menu item.
-        /// </summary>
+        /// <summary>An ordinary A press, held 20 frames: the stand-in signs Player1 in once A is up.</summary>
         static IEnumerable<object> SignIn(Driver pads)
         {
             yield return 10;
-            yield return pads[0].Tap(Pad.A, 1);
+            yield return pads[0].Tap(Pad.A, 20);
         }
 
         /// <summary>From the main menu, opens a main menu item and then one of its items.</summary>
@@ -214,7 +211,7 @@ namespace Tests
                 yield return SignIn(pads);
                 yield return Open(pads, 1, 0);
                 Skirmish match = Assert.IsType<Skirmish>(game.ActiveGame);
-                yield return second.Tap(Pad.Start, 1);
+                yield return second.Tap(Pad.Start);
                 Assert.NotNull(Gamer.SignedInGamers[PlayerIndex.Two]);
                 Assert.Null(game.RightPlayer);
                 yield return second.Tap(Pad.Start);
@@ -237,6 +234,38 @@ namespace Tests
                 yield return second.Tap(Pad.A, 1);
                 yield return UntilPostGame(game);
                 Assert.True(match.LeftTurret.IsDead);
+            }
+        }
+
+        [Fact]
+        public void ASecondPadSignsInAsTheHostAndTheFirstPadReadiesOnlyOnceItJoins()
+        {
+            Run(Script);
+
+            IEnumerable<object> Script(GameMain game, Driver pads)
+            {
+                Pad host = pads.AddPad();
+                yield return 10;
+                yield return host.Tap(Pad.A, 20);
+                Assert.Equal(PlayerIndex.Two, game.LeftPlayer.PlayerIndex);
+                Assert.Equal("Player2", Gamer.SignedInGamers[PlayerIndex.Two].Gamertag);
+                Assert.Null(Gamer.SignedInGamers[PlayerIndex.One]);
+                Assert.Equal(MenuType.Main, VisibleMenu(game).Type);
+                yield return host.Tap(Pad.Down);
+                yield return host.Tap(Pad.A);
+                yield return host.Tap(Pad.A);
+                Skirmish match = Assert.IsType<Skirmish>(game.ActiveGame);
+                SplitTurretSelectionMenu selection = (SplitTurretSelectionMenu)match.PreGameMenu;
+                yield return pads[0].Tap(Pad.A);
+                Assert.False(selection.IsRightPlayerReady);
+                yield return pads[0].Tap(Pad.Start);
+                Assert.Equal("Player1", Gamer.SignedInGamers[PlayerIndex.One].Gamertag);
+                Assert.Null(game.RightPlayer);
+                yield return pads[0].Tap(Pad.Start);
+                Assert.Equal(PlayerIndex.One, match.RightPlayerIndex);
+                yield return host.Tap(Pad.A);
+                yield return pads[0].Tap(Pad.A);
+                yield return UntilPlaying(game);
             }
         }
 
@@ -276,14 +305,21 @@ namespace Tests
                 yield return Open(pads, 0, 2);
                 yield return pad.Tap(Pad.A);
                 yield return UntilPlaying(game);
+                Turret left = game.ActiveGame.LeftTurret;
                 yield return pad.Hold(Pad.A);
                 yield return pad.Tap(Pad.Start);
                 Assert.Equal(MenuType.Pause, VisibleMenu(game).Type);
                 Assert.Equal("Return to Game", Selected(game));
+                // A released while paused fires nothing, and A on "Return to Game" only resumes:
+                // held on, it charges a shot that its release fires.
                 yield return pad.Release(Pad.A);
                 Assert.Equal(MenuType.Pause, VisibleMenu(game).Type);
-                yield return pad.Tap(Pad.A);
+                Assert.Empty(left.Bullets);
+                yield return pad.Hold(Pad.A);
                 Assert.Null(VisibleMenu(game));
+                Assert.Empty(left.Bullets);
+                yield return pad.Release(Pad.A);
+                Assert.Single(left.Bullets);
                 yield return pad.Tap(Pad.Start);
                 yield return pad.Tap(Pad.Start);
                 Assert.Null(VisibleMenu(game));
