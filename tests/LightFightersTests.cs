@@ -545,6 +545,7 @@ namespace Tests
                 // Signed out from a help page, the title comes back with no page over it.
                 yield return second.Tap(Pad.Guide);
                 yield return second.Tap(Pad.X);
+                yield return second.Tap(Pad.Guide);
                 Assert.True(game.NeedsSignIn);
                 Assert.False(Viewer(game).IsVisable);
             }
