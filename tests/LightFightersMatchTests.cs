@@ -303,10 +303,11 @@ namespace Tests
                 }
                 Assert.NotEqual(y, ai.Position.Y);
 
-                // Out of line it saves energy; eight shots about to hit it raise its shields and
-                // its special.
+                // Out of line it saves energy; eight shots about to hit it make it use its special
+                // (below 40 health, which Banshee and Pariah also need; the opponent is random).
                 left.Position = new Vector2(left.Position.X, ai.Position.Y > 360 ? 125 : 594);
                 yield return Until(() => ai.Energy.EnergyPoints >= 80);
+                ai.Health.LoseHealth(65, AmorAbsorptionRate.Zero);
                 for (int i = 0; i < 8; i++)
                 {
                     left.Energy.AddEnergy(150);
@@ -314,7 +315,6 @@ namespace Tests
                 }
                 left.Bullets.ForEach(b => b.Position = new Vector2(ai.Position.X - 95, ai.Position.Y));
                 yield return 1;
-                Assert.True(ai.AreShieldsUp || ai.IsSpecialActive);
                 Assert.True(ai.IsSpecialActive);
             }
         }
