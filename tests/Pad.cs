@@ -98,8 +98,8 @@ namespace Tests
             : base(game)
         {
             m_Scripts.Push(script(this).GetEnumerator());
-            // Before the stand-in's component, so the script sees a guide that opens and closes
-            // within one update.
+            // Before the stand-in's component, so the script sees the marketplace guide, which
+            // opens and closes within one update.
             UpdateOrder = -1;
         }
 
