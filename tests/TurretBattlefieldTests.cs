@@ -117,6 +117,13 @@ namespace Tests
                 Assert.Equal(MenuType.MultiPlayer, VisibleMenu(game).Type);
                 yield return pads[0].Tap(Pad.B);
                 Assert.Equal(MenuType.Main, VisibleMenu(game).Type);
+
+                // An item that opens nothing leaves its menu up, still on that item.
+                yield return pads[0].Tap(Pad.Down);
+                yield return pads[0].Tap(Pad.Down);
+                yield return pads[0].Tap(Pad.A);
+                Assert.Equal(MenuType.Main, VisibleMenu(game).Type);
+                Assert.Equal("Help", Selected(game));
             }
         }
 
@@ -178,6 +185,10 @@ namespace Tests
                     yield return 1;
                 Assert.Equal(80, right.Health.HealthPoints);
 
+                // A large, animated shot can be tested for a hit before it is first drawn.
+                Bullet large = new Lightning(game.Content, WeaponSize.Large, left.BarrelTipPosition, FaceDirection.Right);
+                Assert.Equal(large.Width * large.Height, large.ColorData.Length);
+
                 // A shot needs more than 5 energy.
                 left.Energy.EnergyPoints = 4;
                 int before = left.Bullets.Count;
@@ -227,6 +238,8 @@ namespace Tests
                 Assert.Equal(GameState.FadingOut, match.GameState);
                 yield return UntilPlaying(game);
                 yield return second.Tap(Pad.A, 1);
+                // Falcon's fire animation does not loop: once it has played the barrel is idle.
+                Assert.Same(match.RightTurret.m_BarrelIdleAnimation, match.RightTurret.BarrelAnimation);
                 while (match.LeftTurret.Health.HealthPoints == 100)
                     yield return 1;
                 Assert.Equal(95, match.LeftTurret.Health.HealthPoints);

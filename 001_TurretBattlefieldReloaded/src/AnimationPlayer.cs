@@ -136,9 +136,9 @@ namespace Turret_Battlefield_Reloaded
         {
             get
             {
-                // The frame index is capped at FrameCount - 1 or wrapped back to 0, so it never
-                // reaches FrameCount and this stays false.
-                if (m_FrameIndex == animation.FrameCount)
+                // A non-looping animation is over once it stands on its last frame; a looping one
+                // never ends.
+                if (!animation.IsLooping && m_FrameIndex == animation.FrameCount - 1)
                     return true;
                 else
                     return false;

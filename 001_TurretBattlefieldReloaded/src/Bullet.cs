@@ -179,10 +179,10 @@ namespace Turret_Battlefield_Reloaded
                     }
                     else
                     {
-                        // Uses whatever frame the player showed last. The array is cached after
-                        // the first read, so later frames are never read back; before the first
-                        // Draw, Source is still an empty rectangle.
-                        this.Animation.Texture.GetData<Color>(0, m_AnimationPlayer.Source, m_ColorData, 0, m_ColorData.Length);
+                        // Reads the player's current frame, which is frame 0 before the first
+                        // Draw. The array is cached after the first read, so later frames are
+                        // never read back.
+                        this.Animation.Texture.GetData<Color>(0, new Rectangle(m_AnimationPlayer.FrameIndex * Width, 0, Width, Height), m_ColorData, 0, m_ColorData.Length);
                     }
                 }
 

@@ -279,9 +279,8 @@ namespace Turret_Battlefield_Reloaded
         #region Collision
 
         /// <summary>
-        /// Removing inside an index loop shifts the next bullet down into slot i, and that bullet
-        /// is skipped until the next frame. It is only a delay, since skipped bullets are caught on
-        /// a later call.
+        /// Removing inside an index loop shifts the next bullet down into slot i, so the index
+        /// steps back and that bullet is checked too.
         /// </summary>
         public void RemoveDeadBullets(bool isLeftTurret)
         {
@@ -291,7 +290,7 @@ namespace Turret_Battlefield_Reloaded
                 {
                     if (!LeftTurret.Bullets[i].IsAlive)
                     {
-                        LeftTurret.Bullets.Remove(LeftTurret.Bullets[i]);
+                        LeftTurret.Bullets.Remove(LeftTurret.Bullets[i--]);
                     }
                 }
             }
@@ -301,7 +300,7 @@ namespace Turret_Battlefield_Reloaded
                 {
                     if (!RightTurret.Bullets[i].IsAlive)
                     {
-                        RightTurret.Bullets.Remove(RightTurret.Bullets[i]);
+                        RightTurret.Bullets.Remove(RightTurret.Bullets[i--]);
                     }
                 }
             }

@@ -291,10 +291,10 @@ namespace Turret_Battlefield_Reloaded
             backgroundSprite1.Position = new Vector2(backgroundSprite1.Position.X - .25f, 0); 
             backgroundSprite2.Position = new Vector2(backgroundSprite2.Position.X - .25f, 0);
 
-            // The wrap uses < -1280, so a tile is reset only after it is fully off screen. The gap
-            // to the other tile stays at 1280 because both move at the same rate.
-            if (backgroundSprite1.Position.X < -1280) backgroundSprite1.Position = new Vector2(1280, 0);
-            if (backgroundSprite2.Position.X < -1280) backgroundSprite2.Position = new Vector2(1280, 0);
+            // The wrap uses < -1280, so a tile is reset only after it is fully off screen. It moves
+            // on by the 2560-pixel strip, so the gap to the other tile stays at 1280.
+            if (backgroundSprite1.Position.X < -1280) backgroundSprite1.Position = new Vector2(backgroundSprite1.Position.X + 2560, 0);
+            if (backgroundSprite2.Position.X < -1280) backgroundSprite2.Position = new Vector2(backgroundSprite2.Position.X + 2560, 0);
         }
 
         void DoGuideChecks()
@@ -607,9 +607,9 @@ namespace Turret_Battlefield_Reloaded
             }
 
             // The stored state is saved after all tests, so the next update compares against this
-            // one. Before sign-in the per-index fields hold it, and afterwards the player objects
-            // do.
-            if (NeedsSignIn) //if game is signed in then set the state of the controller ot reconsider button pressings
+            // one. Before sign-in, and for spare pads polled in pre-game, the per-index fields hold
+            // it; afterwards the player objects do.
+            if (NeedsSignIn || (playerIndx != LeftPlayer.PlayerIndex && (RightPlayer == null || playerIndx != RightPlayer.PlayerIndex))) //if game is signed in then set the state of the controller ot reconsider button pressings
             {
                 if(playerIndx == PlayerIndex.One)m_OldGamePadStateOne = GamePad.GetState(PlayerIndex.One);
                 if(playerIndx == PlayerIndex.Two)m_OldGamePadStateTwo = GamePad.GetState(PlayerIndex.Two);
@@ -622,8 +622,6 @@ namespace Turret_Battlefield_Reloaded
                 {
                     LeftPlayer.UpdateGamePadState();
                 }
-                // Spare pads polled during pre-game are not the left or right player, so they
-                // refresh no stored state here.
                 if(RightPlayer != null && playerIndx == RightPlayer.PlayerIndex)RightPlayer.UpdateGamePadState(); //updating the playere's menu state apporpriately
             }
         }
@@ -735,9 +733,17 @@ namespace Turret_Battlefield_Reloaded
                             }
                             break;
                     }
-                    // The first item of the newly shown menu is selected, which gives the menu a
-                    // selection to act on.
-                    if (MenuList.Any(m => m.IsVisible)) //if menu is visible then set as selected appropraitely
+                    // An item that opens nothing (Help, Settings, Credits, Point Match, Team
+                    // Defense) leaves its menu up with the item still selected, outside a match
+                    // or while paused.
+                    if (!MenuList.Any(m => m.IsVisible) && (!IsInGame || m_IsPaused))
+                    {
+                        menu.IsVisible = true;
+                        menuItem.IsSelected = true;
+                    }
+                    // Otherwise the first item of the newly shown menu is selected, which gives
+                    // the menu a selection to act on.
+                    else if (MenuList.Any(m => m.IsVisible)) //if menu is visible then set as selected appropraitely
                     {
                         MenuList.First(m => m.IsVisible).ItemList.First().IsSelected = true;
                     }

@@ -96,14 +96,12 @@ namespace Turret_Battlefield_Reloaded
                 foreach (Stat stat in statMan.Stats.Where(s => !s.IsMetaData))
                 {
                     // Measured width of the last value drawn, used to place the accuracy after it.
-                    headerLength = (int)m_StatFont.MeasureString(stat.Value.ToString()).Length();
+                    headerLength = (int)m_StatFont.MeasureString(stat.Value.ToString()).X;
 
 
                     Vector2 statNameSize = m_StatFont.MeasureString(stat.Name);
                     // The value starts 10 pixels past the end of the stat name.
-                    // MeasureString().Length() is the diagonal of the text box, not its width, so
-                    // the gap grows with text height.
-                    dataPosition = new Vector2((statPosition.X + statNameSize.Length() + 10), statPosition.Y);
+                    dataPosition = new Vector2((statPosition.X + statNameSize.X + 10), statPosition.Y);
 
                     // Stat Name
                     spriteBatch.DrawString(m_StatFont, stat.Name, statPosition, Color.Purple);

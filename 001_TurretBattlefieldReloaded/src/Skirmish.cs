@@ -187,7 +187,7 @@ namespace Turret_Battlefield_Reloaded
                             LeftTurret.IsCharging = true;
                             LeftTurret.BeginCharge(action);
                         }
-                        else
+                        else if (playerIndex == RightPlayerIndex)
                         {
                             RightTurret.IsCharging = true;
                             RightTurret.BeginCharge(action);

@@ -282,6 +282,10 @@ namespace Turret_Battlefield_Reloaded
                     }
                 }
             }
+
+            // The cached name position is worked out again for the new selection at its next read.
+            m_LeftTurretNamePosition = Vector2.Zero;
+            m_RightTurretNamePosition = Vector2.Zero;
         }
 
         /// <summary>
@@ -377,8 +381,7 @@ namespace Turret_Battlefield_Reloaded
             get
             {
                 // Cached on first read, using the name of the turret selected at that moment.
-                // After that the x position stays fixed as the selection changes, so names of
-                // other lengths are no longer centred.
+                // MoveSelection clears it, so each new name is centred again.
                 if (m_LeftTurretNamePosition == Vector2.Zero)
                 {
                     m_LeftTurretNamePosition = new Vector2(Position.X + (OverlayTexture.Width / 2) - (m_Font.MeasureString(LeftTurretList[m_SelectionIndexLeft].GetType().Name).X / 2) - 25.0f, Position.Y + 150);
@@ -395,8 +398,7 @@ namespace Turret_Battlefield_Reloaded
         {
             get
             {
-                // Same one-time caching as LeftTurretNamePosition, based on the right-side
-                // selection at first read.
+                // Same caching as LeftTurretNamePosition, based on the right-side selection.
                 if (m_RightTurretNamePosition == Vector2.Zero)
                 {
                     m_RightTurretNamePosition = new Vector2(PositionRight.X + (OverlayTexture.Width / 2) - (m_Font.MeasureString(RightTurretList[m_SelectionIndexRight].GetType().Name).X / 2) - 25.0f, PositionRight.Y + 150);

@@ -129,6 +129,9 @@ namespace Turret_Battlefield_Reloaded
                     m_SelectionIndex = 0;
                 }
             }
+
+            // The cached name position is worked out again for the new selection at its next read.
+            m_TurretNamePosition = Vector2.Zero;
         }
 
         /// <summary>
@@ -138,8 +141,8 @@ namespace Turret_Battlefield_Reloaded
         {
             get
             {
-                // Cached on first read. Vector2.Zero means "unset", so the name stays placed for
-                // whichever turret was selected first, and later names are not re-centred.
+                // Cached on first read. Vector2.Zero means "unset"; MoveSelection clears it, so
+                // each new name is centred again.
                 if (m_TurretNamePosition == Vector2.Zero)
                 {
                     m_TurretNamePosition = new Vector2(Position.X + (OverlayTexture.Width / 2) - (m_Font.MeasureString(TurretList[m_SelectionIndex].GetType().Name).X/2) - 25.0f, Position.Y + 150);
