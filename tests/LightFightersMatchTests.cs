@@ -250,7 +250,10 @@ namespace Tests
             IEnumerable<object> Script(GameMain game, Driver pads)
             {
                 yield return StartSkirmish(game, pads, 0, 0);
-                Fighter right = game.ActiveGame.RightTurret;
+                Fighter left = game.ActiveGame.LeftTurret, right = game.ActiveGame.RightTurret;
+                // Falcon's fire animation does not loop: once it has played the barrel is idle.
+                yield return pads[0].Tap(Pad.A, 1);
+                Assert.Same(left.m_BarrelIdleAnimation, left.BarrelAnimation);
                 right.Health.LoseHealth(99, AmorAbsorptionRate.Zero);
                 while (!right.IsDead)
                     yield return pads[0].Tap(Pad.A, 1);
@@ -303,6 +306,13 @@ namespace Tests
                 }
                 Assert.NotEqual(y, ai.Position.Y);
 
+                // A shot already 150 past the computer is no threat: it raises no shields.
+                left.Energy.AddEnergy(150);
+                game.ActiveGame.HandleAction(PlayerIndex.One, GameAction.FiringBullet);
+                left.Bullets.Last().Position = new Vector2(ai.Position.X + 150, ai.Position.Y);
+                yield return 1;
+                Assert.False(ai.AreShieldsUp);
+
                 // Out of line it saves energy; eight shots about to hit it make it use its special
                 // (below 40 health, which Banshee and Pariah also need; the opponent is random).
                 left.Position = new Vector2(left.Position.X, ai.Position.Y > 360 ? 125 : 594);
@@ -353,6 +363,9 @@ namespace Tests
                 yield return StartSinglePlayer(game, pads, 1);
                 MeteorDefense match = Assert.IsType<MeteorDefense>(game.ActiveGame);
                 Fighter left = match.LeftTurret;
+                // Another pad's A in a one-fighter game charges nothing.
+                match.HandleAction(PlayerIndex.Two, GameAction.HoldingA);
+                Assert.False(left.IsCharging);
                 float line = left.BarrelTipPosition.Y + 5;
                 List<Asteroid> asteroids = Driver.Field<List<Asteroid>>(match, "m_Asteroids");
                 List<Mine> mines = Driver.Field<List<Mine>>(match, "m_Mines");
@@ -429,6 +442,13 @@ namespace Tests
                 yield return pads[1].Tap(Pad.A, 1);
                 yield return 30;
                 Assert.True(live.Health < health);
+
+                // The survival clock counts whole frame times: 60 fixed steps are 60 target frames.
+                game.IsFixedTimeStep = true;
+                yield return 2;
+                TimeSpan survived = Driver.Field<TimeSpan>(match, "m_SurvivalCounter");
+                yield return 60;
+                Assert.Equal(60 * game.TargetElapsedTime.Ticks, (Driver.Field<TimeSpan>(match, "m_SurvivalCounter") - survived).Ticks);
             }
         }
     }

@@ -110,9 +110,9 @@ namespace Light_Fighters
         internal Vector2 Origin { get { return new Vector2(Animation.FrameWidth / 2, Animation.FrameHeight / 2); } set { m_Origin = value; } }
 
         /// <summary>
-        /// FrameIndex is clamped to FrameCount - 1, so this never returns true through Draw alone.
+        /// A non-looping animation is over once it stands on its last frame; a looping one never ends.
         /// </summary>
-        internal bool IsAnimationOver { get { if (m_FrameIndex == animation.FrameCount) return true; else return false; } }
+        internal bool IsAnimationOver { get { if (!animation.IsLooping && m_FrameIndex == animation.FrameCount - 1) return true; else return false; } }
 
         private Rectangle m_Source;
         private Vector2 m_Origin;

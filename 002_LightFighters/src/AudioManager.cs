@@ -96,7 +96,7 @@ namespace Light_Fighters
         {
             this.m_WasUserInitiated = true;
 
-            if (!this.IsShuffle)
+            if (this.PlayMode == PlayMode.AllAlbums)
             {
 
                 // Wraps from the last song to the next album's first, and from the last album back
@@ -140,7 +140,7 @@ namespace Light_Fighters
         {
             this.m_WasUserInitiated = true;
 
-            if (!this.IsShuffle)
+            if (this.PlayMode == PlayMode.AllAlbums)
             {
                 if (this.m_SongIndex - 1 < 0)
                 {

@@ -303,7 +303,7 @@ namespace Light_Fighters
                 {
                     float xDiff = Position.X - bullet.Position.X;
 
-                    if (xDiff <= 100f)
+                    if (Math.Abs(xDiff) <= 100f)
                     {
                         inDanger = true;
                         AreShieldsUp = true;

@@ -327,7 +327,7 @@ namespace Light_Fighters
 
                 // A bullet within 100 pixels on the x-axis raises the shields and refills the hold
                 // energy to 50.
-                if (xDelta <= 100)
+                if (Math.Abs(xDelta) <= 100)
                 {
                     // bullet is very close to us - do something!!!
                     isDanger = true;

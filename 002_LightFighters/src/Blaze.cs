@@ -258,7 +258,7 @@ namespace Light_Fighters
                 if (Position.X - bullet.Position.X <= 500)
                 {
                     float difference = this.Position.X - bullet.Position.X;
-                    if (difference <= 100)
+                    if (Math.Abs(difference) <= 100)
                     {
                         doEvade = true;
                         AreShieldsUp = true;

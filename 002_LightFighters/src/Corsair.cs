@@ -243,7 +243,7 @@ namespace Light_Fighters
             {
                 float xDiff = Position.X - bullet.Position.X;
 
-                if (xDiff <= 100)
+                if (Math.Abs(xDiff) <= 100)
                 {
                     enemyInfront = true;
                     AreShieldsUp = true;

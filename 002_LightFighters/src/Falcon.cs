@@ -270,7 +270,7 @@ namespace Light_Fighters
                 float distance = Position.X - bullet.Position.X;
                 // Dodges only once the horizontal gap is 100 or less. A shield hold of 50 lasts 25
                 // AI calls.
-                if (distance <= 100)
+                if (Math.Abs(distance) <= 100)
                 {
                     rValue = true;
                     AreShieldsUp = true;

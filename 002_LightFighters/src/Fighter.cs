@@ -144,6 +144,9 @@ namespace Light_Fighters
             m_IsMovingUp = false;
             m_IsSpecialActive = false;
             m_IsFrozen = false;
+            m_DistortionTimer = TimeSpan.Zero;
+            m_PowerUpTimer = TimeSpan.Zero;
+            m_FireDelay = TimeSpan.Zero;
         }
 
         internal void Initialize()
@@ -177,16 +180,14 @@ namespace Light_Fighters
 
                 if (m_DistortionTimer > TimeSpan.Zero)
                 {
-                    // Only the Milliseconds component of the elapsed time is subtracted, so any
-                    // whole seconds in a single frame's elapsed time are dropped; with normal
-                    // frame lengths under one second this matches the elapsed time.
-                    m_DistortionTimer = m_DistortionTimer.Subtract( new TimeSpan(0, 0, 0, 0, gameTime.ElapsedGameTime.Milliseconds));
+                    // The whole elapsed time of the frame is subtracted.
+                    m_DistortionTimer = m_DistortionTimer.Subtract( gameTime.ElapsedGameTime);
                 }
                 if (m_IsSpecialActive)
                 {
                     if (m_SpecialTimer > TimeSpan.Zero)
                     {
-                        m_SpecialTimer = m_SpecialTimer.Subtract(new TimeSpan(0, 0, 0, 0, gameTime.ElapsedGameTime.Milliseconds));
+                        m_SpecialTimer = m_SpecialTimer.Subtract(gameTime.ElapsedGameTime);
                         // During the last three seconds of a timed special ability the icon
                         // toggles every 250 ms, so it blinks about twice per second as a warning
                         // that the ability is ending.
@@ -208,9 +209,11 @@ namespace Light_Fighters
                     else
                     {
                         // Turning the ability off also restores velocity for Agility; the blink
-                        // delay is cleared so the next activation starts a fresh blink cycle.
+                        // delay is cleared and the icon turned on so the next activation starts a
+                        // fresh blink cycle.
                         TurnOffSpecialAbility();
                         m_BlinkDelay = TimeSpan.Zero;
+                        m_IconBlinkOn = true;
                     }
                 }
 
@@ -221,7 +224,7 @@ namespace Light_Fighters
                     // stacked.
                     if (m_FreezeCounter > TimeSpan.Zero)
                     {
-                        m_FreezeCounter =  m_FreezeCounter.Subtract( new TimeSpan(0, 0, 0, 0, gameTime.ElapsedGameTime.Milliseconds));
+                        m_FreezeCounter =  m_FreezeCounter.Subtract( gameTime.ElapsedGameTime);
                     }
                     else
                     {
@@ -357,7 +360,7 @@ namespace Light_Fighters
                 }
 
                 // The icon flag is toggled by Update only while a special ability is in its final
-                // three seconds; outside that window it keeps whatever value it last had.
+                // three seconds, and turned back on when the ability ends.
                 if (m_IconBlinkOn)
                 {
                     DrawSpecialIcon(spriteBatch);

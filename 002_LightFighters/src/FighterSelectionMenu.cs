@@ -298,6 +298,9 @@ namespace Light_Fighters
                     m_SelectionIndex = 0;
                 }
             }
+
+            // The cached name position is worked out again for the new selection at its next read.
+            m_TurretNamePosition = Vector2.Zero;
         }
         #endregion
 
@@ -307,9 +310,9 @@ namespace Light_Fighters
         {
             get
             {
-                // The position is worked out once, from the name selected at that moment, and
-                // kept; later selections reuse it, so names are not re-centred. Vector2.Zero
-                // serves as the marker for "not yet computed".
+                // The position is worked out from the name selected at that moment and kept
+                // until MoveSelection clears it. Vector2.Zero serves as the marker for "not yet
+                // computed".
                 if (m_TurretNamePosition == Vector2.Zero)
                 {
                     // Centres the first name over the overlay, then shifts it 25 pixels left. For

@@ -61,11 +61,13 @@ namespace Light_Fighters
         private bool m_Is1TurretGame;
 
         /// <summary>
-        /// RightPlayerIndex keeps its default until a second controller presses Start.
+        /// Both player indexes are set here; a second controller pressing Start later replaces the
+        /// right one.
         /// </summary>
         internal Game(PlayerIndex leftPlayerIndex, PlayerIndex rightPlayerIndex, StatsCategory category)
         {
             LeftPlayerIndex = leftPlayerIndex;
+            RightPlayerIndex = rightPlayerIndex;
             m_GameState = GameState.PreGame;
 
             m_StatsManager = new StatsManager(category);
@@ -477,7 +479,7 @@ namespace Light_Fighters
                             LeftTurret.IsCharging = true;
                             LeftTurret.BeginCharge(action);
                         }
-                        else
+                        else if (playerIndex == RightPlayerIndex)
                         {
                             RightTurret.IsCharging = true;
                             RightTurret.BeginCharge(action);
@@ -607,7 +609,7 @@ namespace Light_Fighters
             if (!IsGameOver)
             {
                 // The clock stops once someone is dead, so TotalTime is the length of the fight.
-                m_TotalTime = m_TotalTime.Add(new TimeSpan(0, 0, 0, 0, gameTime.ElapsedGameTime.Milliseconds));
+                m_TotalTime = m_TotalTime.Add(gameTime.ElapsedGameTime);
             }
 
             // Countdown
@@ -714,7 +716,7 @@ namespace Light_Fighters
                 {
                     if (!LeftTurret.Bullets[i].IsAlive)
                     {
-                        LeftTurret.Bullets.Remove(LeftTurret.Bullets[i]);
+                        LeftTurret.Bullets.Remove(LeftTurret.Bullets[i--]);
                     }
                 }
             }
@@ -725,7 +727,7 @@ namespace Light_Fighters
                 {
                     if (!RightTurret.Bullets[i].IsAlive)
                     {
-                        RightTurret.Bullets.Remove(RightTurret.Bullets[i]);
+                        RightTurret.Bullets.Remove(RightTurret.Bullets[i--]);
                     }
                 }
             }

@@ -513,11 +513,11 @@ namespace Light_Fighters
             backgroundSprite2.Position = new Vector2(backgroundSprite2.Position.X - 0.25f, 0);
 
             // Once a copy has fully left on the left side (X below -1280), it jumps to the right
-            // edge. The two copies stay about 1280 px apart, so there is no seam.
+            // edge, on by the 2560 px strip, so the two copies stay 1280 px apart with no seam.
             if (backgroundSprite1.Position.X < -1280)
-                backgroundSprite1.Position = new Vector2(1280, 0);
+                backgroundSprite1.Position = new Vector2(backgroundSprite1.Position.X + 2560, 0);
             if (backgroundSprite2.Position.X < -1280)
-                backgroundSprite2.Position = new Vector2(1280, 0);
+                backgroundSprite2.Position = new Vector2(backgroundSprite2.Position.X + 2560, 0);
         }
 
         private void DoGuideChecks()
@@ -560,8 +560,8 @@ namespace Light_Fighters
                 // the guide closes.
                 m_PausedForGuide = !userInitiated;
                 MenuList.First(m => m.Type == MenuType.Pause).IsVisible = true;
-                // The first item of the first visible menu is selected. Other items keep their own
-                // selected flag, so more than one item can end up marked.
+                // The first item of the first visible menu is selected; showing the menu has just
+                // cleared the other items.
                 SelectFirstMenuItem();
  
                 // Rumble is stopped so a controller does not keep vibrating while paused.
@@ -1219,8 +1219,9 @@ namespace Light_Fighters
                 }
             }
 
-            // See if we need to keep track of the old state
-            if (m_NeedsSignIn)
+            // See if we need to keep track of the old state: before sign-in, and for spare pads
+            // polled in pre-game, the per-index fields hold it.
+            if (m_NeedsSignIn || (playerIndex != LeftPlayer.PlayerIndex && (RightPlayer == null || playerIndex != RightPlayer.PlayerIndex)))
             {
                 // This reads the pad again instead of using currentState. The stored value is the
                 // newest read.

@@ -230,11 +230,11 @@ namespace Light_Fighters
                 {
                     // The survival time drives the rating, the spawn phase and the TotalTime stat
                     // written at game end.
-                    m_SurvivalCounter = m_SurvivalCounter.Add(new TimeSpan(0, 0, 0, 0, gameTime.ElapsedGameTime.Milliseconds));
+                    m_SurvivalCounter = m_SurvivalCounter.Add(gameTime.ElapsedGameTime);
                     
                     if (m_PowerUpCountDown > TimeSpan.Zero)
                     {
-                        m_PowerUpCountDown = m_PowerUpCountDown.Subtract(new TimeSpan(0, 0, 0, 0, gameTime.ElapsedGameTime.Milliseconds));
+                        m_PowerUpCountDown = m_PowerUpCountDown.Subtract(gameTime.ElapsedGameTime);
                     }
                     else
                     {
@@ -273,7 +273,7 @@ namespace Light_Fighters
 
                     if (m_MineCountDown > TimeSpan.Zero)
                     {
-                        m_MineCountDown = m_MineCountDown.Subtract(new TimeSpan(0, 0, 0, 0, gameTime.ElapsedGameTime.Milliseconds));
+                        m_MineCountDown = m_MineCountDown.Subtract(gameTime.ElapsedGameTime);
                     }
                     else
                     {
@@ -302,7 +302,7 @@ namespace Light_Fighters
                     {
                         if (!Asteroids[i].IsAlive)
                         {
-                            Asteroids.Remove(Asteroids[i]);
+                            Asteroids.Remove(Asteroids[i--]);
                         }
                     }
 
@@ -310,7 +310,7 @@ namespace Light_Fighters
                     {
                         if (!m_PowerUps[i].IsAlive)
                         {
-                            m_PowerUps.Remove(m_PowerUps[i]);
+                            m_PowerUps.Remove(m_PowerUps[i--]);
                         }
                     }
 
@@ -318,7 +318,7 @@ namespace Light_Fighters
                     {
                         if (!m_Mines[i].IsAlive)
                         {
-                            m_Mines.Remove(m_Mines[i]);
+                            m_Mines.Remove(m_Mines[i--]);
                         }
                     }
 
@@ -685,8 +685,8 @@ namespace Light_Fighters
                         Matrix bulletMatrix = Matrix.CreateTranslation(new Vector3(bullet.Position, 0f));
 
                         // A power-up already hit this frame keeps IsAlive false but stays in the
-                        // loop. Another bullet can still hit it before the purge.
-                        if (p.BoundingRectangle.Intersects(bullet.BoundingRectangle) && bullet.IsAlive)
+                        // loop until the purge, so no other bullet can hit it.
+                        if (p.BoundingRectangle.Intersects(bullet.BoundingRectangle) && bullet.IsAlive && p.IsAlive)
                         {
                             if (Game.IntersectPixels(bulletMatrix,
                                               bullet.Width, bullet.Height,
@@ -977,12 +977,12 @@ namespace Light_Fighters
                                 a.IsDying = true;
                                 GetParticleSystem(EffectType.Explosion, a.Size).AddParticles(a.Position);
                                 a.HasBegunDeath = true;
+                                // AsteroidsDestroyed counts only the asteroids the bomb kills, not
+                                // ones that were already exploding.
+                                this.StatsManager.Stats.Where(s => s.StatType == StatType.AsteroidsDestroyed).First().IncrementValue(1);
                             }
 
                             a.IsAlive = false;
-                            // AsteroidsDestroyed is incremented for every asteroid in the list,
-                            // including ones that were already exploding.
-                            this.StatsManager.Stats.Where(s => s.StatType == StatType.AsteroidsDestroyed).First().IncrementValue(1);
                         }
 
                         foreach (Mine m in m_Mines)

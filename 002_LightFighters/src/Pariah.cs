@@ -259,7 +259,7 @@ namespace Light_Fighters
             {
                 float distance = this.Position.X - bullet.Position.X;
 
-                if (distance <= 100)
+                if (Math.Abs(distance) <= 100)
                 {
                     isInDanger = true;
                     this.AreShieldsUp = true;

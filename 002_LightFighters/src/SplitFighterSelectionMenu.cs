@@ -367,6 +367,10 @@ namespace Light_Fighters
                     }
                 }
             }
+
+            // The cached name position is worked out again for the new selection at its next read.
+            m_LeftTurretNamePosition = Vector2.Zero;
+            m_RightTurretNamePosition = Vector2.Zero;
         }
 
         /// <summary>
@@ -594,8 +598,8 @@ namespace Light_Fighters
         }
 
         /// <summary>
-        /// Cached on first read, using the name of the fighter selected at that moment. Later
-        /// selections reuse this position rather than re-centring on the new name.
+        /// Cached on first read, using the name of the fighter selected at that moment, until
+        /// MoveSelection clears it for the new name.
         /// </summary>
         internal Vector2 LeftTurretNamePosition
         {
@@ -614,11 +618,11 @@ namespace Light_Fighters
         {
             get
             {
-                // Cached on first read like the left one. It is measured against the left list's
+                // Cached on first read like the left one, measured against the right list's
                 // current selection.
                 if (m_RightTurretNamePosition == Vector2.Zero)
                 {
-                    m_RightTurretNamePosition = new Vector2(PositionRight.X + OverlayTexture.Width / 2 - m_Font.MeasureString(LeftTurretList[m_SelectionIndexLeft].GetType().Name).X / 2 - 25f, PositionRight.Y + 150f);
+                    m_RightTurretNamePosition = new Vector2(PositionRight.X + OverlayTexture.Width / 2 - m_Font.MeasureString(RightTurretList[m_SelectionIndexRight].GetType().Name).X / 2 - 25f, PositionRight.Y + 150f);
                 }
                 return m_RightTurretNamePosition;
             }

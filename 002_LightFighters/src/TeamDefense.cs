@@ -136,13 +136,13 @@ namespace Light_Fighters
                 {
                     // The survival clock advances only while the game is started and in play.
                     // Pre-game, fade and post-game time never counts toward the rating.
-                    m_SurvivalCounter = m_SurvivalCounter.Add(new TimeSpan(0, 0, 0, 0, gameTime.ElapsedGameTime.Milliseconds));
+                    m_SurvivalCounter = m_SurvivalCounter.Add(gameTime.ElapsedGameTime);
                     
                     // Power-up timer: while time remains it counts down. Once it reaches zero or
                     // below, a power-up spawns and the timer is reset.
                     if (m_PowerUpCountDown > TimeSpan.Zero)
                     {
-                        m_PowerUpCountDown = m_PowerUpCountDown.Subtract(new TimeSpan(0, 0, 0, 0, gameTime.ElapsedGameTime.Milliseconds));
+                        m_PowerUpCountDown = m_PowerUpCountDown.Subtract(gameTime.ElapsedGameTime);
                     }
                     else
                     {
@@ -182,7 +182,7 @@ namespace Light_Fighters
                     // the timer for 1 minute plus 1 to 14 seconds.
                     if (m_MineCountDown > TimeSpan.Zero)
                     {
-                        m_MineCountDown = m_MineCountDown.Subtract(new TimeSpan(0, 0, 0, 0, gameTime.ElapsedGameTime.Milliseconds));
+                        m_MineCountDown = m_MineCountDown.Subtract(gameTime.ElapsedGameTime);
                     }
                     else
                     {
@@ -212,21 +212,21 @@ namespace Light_Fighters
                             // Dead entities leave the lists here, after the entity updates and
                             // before collisions, so collision checks skip anything already flagged
                             // dead.
-                            Asteroids.Remove(Asteroids[i]);
+                            Asteroids.Remove(Asteroids[i--]);
                         }
                     }
 
                     for (int i = 0; i < m_PowerUps.Count; i++)
                     {
                         if (!m_PowerUps[i].IsAlive)
-                            m_PowerUps.Remove(m_PowerUps[i]);
+                            m_PowerUps.Remove(m_PowerUps[i--]);
                     }
 
                     for (int i = 0; i < m_Mines.Count; i++)
                     {
                         if (!m_Mines[i].IsAlive)
                         {
-                            m_Mines.Remove(m_Mines[i]);
+                            m_Mines.Remove(m_Mines[i--]);
                         }
                     }
 
@@ -517,7 +517,7 @@ namespace Light_Fighters
                     Matrix storeBulletTransform = Matrix.CreateTranslation(new Vector3(currentBullet.Position, 0));
 
                     //First test to determine a pixel might be colliding
-                    if (p.BoundingRectangle.Intersects(currentBullet.BoundingRectangle) && currentBullet.IsAlive)
+                    if (p.BoundingRectangle.Intersects(currentBullet.BoundingRectangle) && currentBullet.IsAlive && p.IsAlive)
                     {
                         //Second Test to refine the check and determine if a pixel actually collided
                         if (IntersectPixels(storeBulletTransform, currentBullet.Width, currentBullet.Height,
@@ -531,8 +531,8 @@ namespace Light_Fighters
                     //Handle Collisions here
                     if (intersected)
                     {
-                        // IsAlive is set false but the power-up is not removed here. A second
-                        // bullet in the same frame can also hit it and apply the effect again.
+                        // IsAlive is set false but the power-up is not removed here; the hit test
+                        // skips it, so a second bullet in the same frame cannot apply it again.
                         p.IsAlive = false;
                         currentBullet.IsAlive = false;
                         LeftTurret.StatsManager.Stats.Where(s => s.StatType == StatType.BulletsHit).First().IncrementValue(1);
@@ -574,7 +574,7 @@ namespace Light_Fighters
                     Matrix storeBulletTransform = Matrix.CreateTranslation(new Vector3(currentBullet.Position, 0));
 
                     //First test to determine a pixel might be colliding
-                    if (p.BoundingRectangle.Intersects(currentBullet.BoundingRectangle) && currentBullet.IsAlive)
+                    if (p.BoundingRectangle.Intersects(currentBullet.BoundingRectangle) && currentBullet.IsAlive && p.IsAlive)
                     {
                         //Second Test to refine the check and determine if a pixel actually collided
                         if (IntersectPixels(storeBulletTransform, currentBullet.Width, currentBullet.Height,
@@ -1099,11 +1099,11 @@ namespace Light_Fighters
                                 a.IsDying = true;
                                 GetParticleSystem(EffectType.Explosion, a.Size).AddParticles(a.Position);
                                 a.HasBegunDeath = true;
+                                // One AsteroidsDestroyed is counted for every asteroid the bomb
+                                // kills; ones already exploding were counted when shot.
+                                this.StatsManager.Stats.Where(s => s.StatType == StatType.AsteroidsDestroyed).First().IncrementValue(1);
                             }
                             a.IsAlive = false;
-                            // One AsteroidsDestroyed is counted for every asteroid in the list at
-                            // the moment the bomb goes off.
-                            this.StatsManager.Stats.Where(s => s.StatType == StatType.AsteroidsDestroyed).First().IncrementValue(1);
                         }
 
                         foreach (Mine m in m_Mines)

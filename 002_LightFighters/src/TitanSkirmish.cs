@@ -73,9 +73,8 @@ namespace Light_Fighters
             {
                 if (m_PowerUpCountDown > TimeSpan.Zero)
                 {
-                    // Only the Milliseconds component of the frame time is subtracted, so a frame
-                    // lasting a second or more loses its whole seconds here.
-                    m_PowerUpCountDown = m_PowerUpCountDown.Subtract(new TimeSpan(0, 0, 0, 0, gameTime.ElapsedGameTime.Milliseconds));
+                    // The whole frame time is subtracted.
+                    m_PowerUpCountDown = m_PowerUpCountDown.Subtract(gameTime.ElapsedGameTime);
                 }
                 else
                 {
@@ -102,13 +101,13 @@ namespace Light_Fighters
                     m_PowerUps.Add(new PowerUp(ptype, false));
                 }
 
-                // Removing by index inside a forward loop skips the element that slides into slot
-                // i, so two dead items next to each other take two frames to clear.
+                // The index steps back after a removal, so the element that slides into slot i is
+                // checked too.
                 for (int i = 0; i < m_PowerUps.Count; i++)
 			    {
                     if (!m_PowerUps[i].IsAlive)
                     {
-                        m_PowerUps.Remove(m_PowerUps[i]);                        
+                        m_PowerUps.Remove(m_PowerUps[i--]);                        
                     }
 			    }
                 m_PowerUps.ForEach(p => p.Update(gameTime));
@@ -292,7 +291,7 @@ namespace Light_Fighters
                         // Dead bullets are skipped, so a bullet already used up this frame cannot
                         // trigger a second bonus.
                         if (powerUp.BoundingRectangle.Intersects(bullet.BoundingRectangle)
-                            && bullet.IsAlive)
+                            && bullet.IsAlive && powerUp.IsAlive)
                         {
                             // Check collision with power-up
                             if (IntersectPixels(
@@ -305,9 +304,9 @@ namespace Light_Fighters
 
                         if (isIntersecting)          // If there was a collision, kill the two and add an explosion
                         {
-                            // The item is only flagged dead here, not removed; later bullets in
-                            // this pass can still hit it and award the bonus again. Removal
-                            // happens on the next Update.
+                            // The item is only flagged dead here, not removed; the hit test skips
+                            // it, so later bullets in this pass cannot award the bonus again.
+                            // Removal happens on the next Update.
                             powerUp.IsAlive = false;
                             bullet.IsAlive = false;
                             LeftTurret.StatsManager.Stats.Where(s => s.StatType == StatType.BulletsHit).First().IncrementValue(1);
@@ -342,7 +341,7 @@ namespace Light_Fighters
                         Matrix bulletTransform = Matrix.CreateTranslation(new Vector3(bullet.Position, 0.0f));
 
                         if (powerUp.BoundingRectangle.Intersects(bullet.BoundingRectangle)
-                            && bullet.IsAlive)
+                            && bullet.IsAlive && powerUp.IsAlive)
                         {
                             // Check collision with power-up
                             if (IntersectPixels(

@@ -217,6 +217,10 @@ namespace Light_Fighters
                         RightTurret.HasBegunDying = true;
                         GetParticleSystem(EffectType.TurretExplosion).AddParticles(
                                            RightTurret.Position, RightTurret.ExplosionColor);
+                        if (GameMain.SoundFXOn)
+                        {
+                            RightTurret.ExplosionSound.Play();
+                        }
                     }
                 }
 

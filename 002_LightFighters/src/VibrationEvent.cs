@@ -25,14 +25,14 @@ namespace Light_Fighters
         }
 
         /// <summary>
-        /// Only raises values, never lowers them. Speed is stored without re-sending it to the pad,
-        /// so a higher speed only takes effect once the motors are set again.
+        /// Only raises values, never lowers them. A higher speed is sent to the pad at once.
         /// </summary>
         internal void Modify(float newSpeed, TimeSpan duration)
         {
             if (newSpeed > this.Speed)
             {
                 this.Speed = newSpeed;
+                GamePad.SetVibration(this.PlayerIndex, newSpeed, newSpeed);
             }
 
             if (duration > this.Duration)

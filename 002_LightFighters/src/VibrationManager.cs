@@ -24,18 +24,17 @@ namespace Light_Fighters
         {
             for (int i = 0; i < Events.Count; i++)
             {
-                // Each event runs down by whole elapsed milliseconds per frame. An expired event
+                // Each event runs down by the elapsed time per frame. An expired event
                 // is cleared on the following update.
                 if (Events[i].Duration > TimeSpan.Zero)
                 {
-                    Events[i].Duration = Events[i].Duration.Subtract(new TimeSpan(0, 0, 0, 0, gameTime.ElapsedGameTime.Milliseconds));
+                    Events[i].Duration = Events[i].Duration.Subtract(gameTime.ElapsedGameTime);
                 }
                 else
                 {
                     Events[i].ClearVibration();
-                    // RemoveAt while indexing forward skips the element that shifts into slot i;
-                    // it is handled on the next update.
-                    Events.RemoveAt(i);
+                    // The index steps back, so the element that shifts into slot i is handled now.
+                    Events.RemoveAt(i--);
                 }
             }
 
