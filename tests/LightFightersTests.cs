@@ -354,6 +354,9 @@ namespace Tests
                 Assert.Equal(MenuType.GalaxyRadio, VisibleMenu(game).Type);
                 Assert.Equal(PlayMode.AllAlbums, GameMain.AudioManager.PlayMode);
                 Assert.Equal(MediaState.Playing, MediaPlayer.State);
+                // Paused just after a song starts, so no song end falls between the presses.
+                string first = GameMain.AudioManager.SongName;
+                yield return Until(() => GameMain.AudioManager.SongName != first);
                 yield return pad.Tap(Pad.A);
                 Assert.Equal(MediaState.Paused, MediaPlayer.State);
                 yield return pad.Tap(Pad.A);
