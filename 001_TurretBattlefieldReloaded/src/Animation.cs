@@ -27,8 +27,8 @@ namespace Turret_Battlefield_Reloaded
         private bool isLooping;
 
 
-        private int m_FameWidth;
-        private int m_FameHeight;
+        private int m_FrameWidth;
+        private int m_FrameHeight;
 
 
         /// <summary>
@@ -89,10 +89,10 @@ namespace Turret_Battlefield_Reloaded
         {
             get
             {
-                return m_FameWidth ; }
+                return m_FrameWidth ; }
             set
             {
-                m_FameWidth = value;
+                m_FrameWidth = value;
             }
         }
 
@@ -101,10 +101,10 @@ namespace Turret_Battlefield_Reloaded
         /// </summary>
         public int FrameHeight
         {
-            get { return m_FameHeight ; }
+            get { return m_FrameHeight ; }
             set
             {
-                m_FameHeight = value;
+                m_FrameHeight = value;
             }
         }
 

@@ -109,7 +109,7 @@ namespace Turret_Battlefield_Reloaded
         /// sprite sheet is located.
         /// </summary>
         
-        public string AnimationPathPath
+        public string AnimationPath
         {
             get { return m_AnimationPath; }
             set { m_AnimationPath = value; }

@@ -88,7 +88,7 @@ namespace Turret_Battlefield_Reloaded
                 #region Handling Turret1 and Turret2 Stats
 
                 Vector2 dataPosition = Vector2.Zero;
-                int headerLength = 0;
+                int valueWidth = 0;
 
                 // Header
                 spriteBatch.DrawString(m_HeaderFont, statMan.Name, headerPosition, Color.FromNonPremultiplied(255, 106, 0, 255));
@@ -96,7 +96,7 @@ namespace Turret_Battlefield_Reloaded
                 foreach (Stat stat in statMan.Stats.Where(s => !s.IsMetaData))
                 {
                     // Measured width of the last value drawn, used to place the accuracy after it.
-                    headerLength = (int)m_StatFont.MeasureString(stat.Value.ToString()).X;
+                    valueWidth = (int)m_StatFont.MeasureString(stat.Value.ToString()).X;
 
 
                     Vector2 statNameSize = m_StatFont.MeasureString(stat.Name);
@@ -120,8 +120,8 @@ namespace Turret_Battlefield_Reloaded
                 {
                     // First() throws, and the catch does not handle it, if the BulletsHit or
                     // BulletsFired stat is missing.
-                    int num = Convert.ToInt32(statMan.Stats.Where(s => s.StatType == StatType.BulletsHit).First().Value) * 100;
-                    accuracyVal = (num / (Convert.ToInt32(statMan.Stats.Where(s => s.StatType == StatType.BulletsFired).First().Value)));
+                    int hitsTimesHundred = Convert.ToInt32(statMan.Stats.Where(s => s.StatType == StatType.BulletsHit).First().Value) * 100;
+                    accuracyVal = (hitsTimesHundred / (Convert.ToInt32(statMan.Stats.Where(s => s.StatType == StatType.BulletsFired).First().Value)));
                 }
                 catch (DivideByZeroException)
                 {
@@ -131,7 +131,7 @@ namespace Turret_Battlefield_Reloaded
 
                 // dataPosition is the last stat's value position, so the accuracy goes on that
                 // row. With no visible stats it is drawn near the origin.
-                spriteBatch.DrawString(m_StatFont, string.Format("({0}%)", accuracyVal),new Vector2(dataPosition.X + headerLength, dataPosition.Y),
+                spriteBatch.DrawString(m_StatFont, string.Format("({0}%)", accuracyVal),new Vector2(dataPosition.X + valueWidth, dataPosition.Y),
                     Color.FromNonPremultiplied(255, 106, 0, 255));
                 #endregion
 

@@ -83,7 +83,7 @@ namespace Turret_Battlefield_Reloaded
         /// <value>
         /// The animation path path.
         /// </value>
-        public string AnimationPathPath
+        public string AnimationPath
         {
             get { return m_AnimationPath; }
             set { m_AnimationPath = value; }

@@ -38,15 +38,15 @@ namespace Turret_Battlefield_Reloaded
         public void IncrementValue(int amount)
         {
             // This starting value is what gets stored when Value is not an int.
-            int tempInt = 0;
+            int newValue = 0;
 
             // Convert and add the amounts
             if (Value.GetType() == typeof(Int32))
             {
-                tempInt = Convert.ToInt32(Value) + amount;
+                newValue = Convert.ToInt32(Value) + amount;
             }
 
-            Value = tempInt;
+            Value = newValue;
         }
 
         #region Properties

@@ -25,7 +25,7 @@ namespace Turret_Battlefield_Reloaded
 
         private Vector2 m_Position;
 
-        private Texture2D m_TurreTexture;
+        private Texture2D m_TurretTexture;
 
         private AnimationPlayer m_BarrelChargeAnimationPlayer;
 
@@ -459,12 +459,12 @@ namespace Turret_Battlefield_Reloaded
         {
             get
             {
-                return m_TurreTexture;
+                return m_TurretTexture;
             }
 
             set
             {
-                m_TurreTexture = value;
+                m_TurretTexture = value;
             }
         }
 
