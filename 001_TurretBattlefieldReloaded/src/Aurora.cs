@@ -25,7 +25,7 @@ namespace Turret_Battlefield_Reloaded
         /// <param name="position"></param>
         /// <param name="direction"></param>
         public Aurora(ContentManager content, Vector2 position, FaceDirection direction)
-            : base(content, "Images\\NonGlow\\Turrets\\Aurora\\Aurora", position, direction)
+            : base(content, m_TexturePath, position, direction)
         {
             // This runs after the base constructor, so the textures loaded here replace whatever
             // the base set up. The idle barrel animation is assigned only once the animations

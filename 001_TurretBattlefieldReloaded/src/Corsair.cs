@@ -25,7 +25,7 @@ namespace Turret_Battlefield_Reloaded
         /// <param name="position"></param>
         /// <param name="direction"></param>
         public Corsair(ContentManager content, Vector2 position, FaceDirection direction)
-            : base(content, "Images\\NonGlow\\Turrets\\Corsair\\Corsair", position, direction)
+            : base(content, m_TexturePath, position, direction)
         {
             // This runs after the base constructor, replacing textures it may have loaded.
             // BarrelAnimation is set only after the animations exist.

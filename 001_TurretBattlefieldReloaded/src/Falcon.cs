@@ -24,7 +24,7 @@ namespace Turret_Battlefield_Reloaded
         /// The literal here matches m_TexturePath, so the overlay and Texture load the same asset.
         /// </summary>
         public Falcon(ContentManager content, Vector2 position, FaceDirection direction) 
-            : base(content, "Images\\NonGlow\\Turrets\\Falcon\\Falcon", position, direction)
+            : base(content, m_TexturePath, position, direction)
         {
             Initialize(content);
             // Has to follow Initialize, because the base constructor assigned the still-null idle

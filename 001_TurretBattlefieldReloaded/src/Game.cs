@@ -321,9 +321,8 @@ namespace Turret_Battlefield_Reloaded
                                 Matrix.CreateRotationZ(LeftTurret.Rotation) *
                                 Matrix.CreateTranslation(new Vector3(LeftTurret.Position, 0.0f));
 
-                foreach (Bullet targetBullet in RightTurret.Bullets)
+                foreach (Bullet b in RightTurret.Bullets)
                 {
-                    Bullet b            = targetBullet;
                     // Bullets are placed by translation only, so their rotation is ignored in the
                     // pixel test.
                     Matrix bulletMatrix = Matrix.CreateTranslation(new Vector3(b.Position, 0f));
@@ -351,9 +350,8 @@ namespace Turret_Battlefield_Reloaded
                                 Matrix.CreateRotationZ(RightTurret.Rotation) *
                                 Matrix.CreateTranslation(new Vector3(RightTurret.Position, 0.0f));
 
-                foreach (Bullet targetBullet in LeftTurret.Bullets)
+                foreach (Bullet b in LeftTurret.Bullets)
                 {
-                    Bullet b            = targetBullet;
                     Matrix bulletMatrix = Matrix.CreateTranslation(new Vector3(b.Position, 0f));
 
                     if (RightTurret.BoundingRectangle.Intersects(b.BoundingRectangle) && b.IsAlive)

@@ -839,7 +839,7 @@ namespace Turret_Battlefield_Reloaded
                 IsSelected = false,
                 BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 12)
             };
-            MenuItem PointMatchItem = new MenuItem("Point Match", content, FontType.MenuFont)
+            MenuItem pointMatchItem = new MenuItem("Point Match", content, FontType.MenuFont)
             {
                 IsSelected = true,
                 BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 145 - 53)
@@ -851,7 +851,7 @@ namespace Turret_Battlefield_Reloaded
             };
 
             multiPlayerMenu.ItemList.Add(skirmishItem);
-            multiPlayerMenu.ItemList.Add(PointMatchItem);
+            multiPlayerMenu.ItemList.Add(pointMatchItem);
             multiPlayerMenu.ItemList.Add(teamDefenseItem);
 
             MenuList.Add(multiPlayerMenu);
@@ -1022,7 +1022,7 @@ namespace Turret_Battlefield_Reloaded
             {
                 // The value is clamped to 60..255. Hitting either bound reverses the fade
                 // direction, so the seed bounces between the two ends.
-                m_AlphaSeed = ((int)(MathHelper.Clamp(value, m_MinAlpha, m_MaxAlpha)));
+                m_AlphaSeed = MathHelper.Clamp(value, m_MinAlpha, m_MaxAlpha);
                 if (m_AlphaSeed == m_MaxAlpha)
                     m_IsIncreasingAlpha = false;
                 else if (m_AlphaSeed == m_MinAlpha)

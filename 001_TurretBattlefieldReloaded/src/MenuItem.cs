@@ -45,7 +45,7 @@ namespace Turret_Battlefield_Reloaded
         /// <param name="fontType">Type of the font.</param>
         public MenuItem(string text, ContentManager content, FontType fontType)
         {
-            string fontPath = string.Empty; ;
+            string fontPath = string.Empty;
 
             m_Text = text;
             m_IsSelected = false;
@@ -218,7 +218,7 @@ namespace Turret_Battlefield_Reloaded
             {
                 // The clamp comes before the bound checks, so an overshoot such as 258 lands
                 // exactly on 255 and still flips the direction.
-                m_AlphaSeed = (int)MathHelper.Clamp(value, m_MinAlpha, m_MaxAlpha);
+                m_AlphaSeed = MathHelper.Clamp(value, m_MinAlpha, m_MaxAlpha);
 
                 if (m_AlphaSeed == m_MaxAlpha)
                     m_IsIncreasingAlpha = false;
