@@ -14,7 +14,7 @@ namespace Light_Fighters
         Texture2D m_Texture;
         float frameTime;
         bool isLooping;
-        int m_FameWidth, m_FameHeight;
+        int m_FrameWidth, m_FrameHeight;
 
         #endregion
 
@@ -62,8 +62,8 @@ namespace Light_Fighters
         /// </summary>
         internal int FrameWidth
         {
-            get { return m_FameWidth; }
-            set { m_FameWidth = value; }
+            get { return m_FrameWidth; }
+            set { m_FrameWidth = value; }
         }
 
         /// <summary>
@@ -71,8 +71,8 @@ namespace Light_Fighters
         /// </summary>
         internal int FrameHeight
         {
-            get { return m_FameHeight; }
-            set { m_FameHeight = value; }
+            get { return m_FrameHeight; }
+            set { m_FrameHeight = value; }
         }
 
         #endregion

@@ -24,7 +24,7 @@ namespace Light_Fighters
         private AsteroidSize m_Size;
         private Texture2D m_Texture;
         private Vector2 m_Position;
-        private Animation m_DeathAnimiation;
+        private Animation m_DeathAnimation;
         private float m_Rotation;
         private float m_Health;
         private float m_Velocity;

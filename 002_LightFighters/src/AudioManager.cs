@@ -238,13 +238,13 @@ namespace Light_Fighters
         /// </summary>
         private List<GameSong> BuildRandomList(Playlist pList)
         {
-            List<int> tempList = new List<int>();
+            List<int> remainingIndexes = new List<int>();
 
             List<GameSong> songList = new List<GameSong>();
 
             for (int i = 0; i < pList.Songs.Count; i++)
             {
-                tempList.Add(i);
+                remainingIndexes.Add(i);
             }
 
             //Random.
@@ -254,14 +254,14 @@ namespace Light_Fighters
 
                 randomNumber = m_RandomGen.Next(0, pList.Songs.Count);
 
-                if (tempList.Contains(randomNumber))
+                if (remainingIndexes.Contains(randomNumber))
                 {
-                    tempList.Remove(randomNumber);
+                    remainingIndexes.Remove(randomNumber);
                     songList.Add(pList.Songs[randomNumber]);
                 }
 
 
-            } while (tempList.Count > 0);
+            } while (remainingIndexes.Count > 0);
 
             return songList;
         }

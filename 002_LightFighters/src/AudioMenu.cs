@@ -16,7 +16,7 @@ namespace Light_Fighters
         /// <summary>
         /// Artist name position
         /// </summary>
-        internal Vector2 m_AristNamePosition = new Vector2(370, 465);
+        internal Vector2 m_ArtistNamePosition = new Vector2(370, 465);
 
         /// <summary>
         /// Remaining song time position
@@ -63,7 +63,7 @@ namespace Light_Fighters
             //Draw artist name
             spriteBatch.DrawString(FontContentManager.AudioFont,
                 GameMain.AudioManager.ArtistName,
-                this.m_AristNamePosition,
+                this.m_ArtistNamePosition,
                 this.m_PurpleColor);
             //Draw song / album name
             spriteBatch.DrawString(FontContentManager.AudioFont,

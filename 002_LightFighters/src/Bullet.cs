@@ -35,7 +35,7 @@ namespace Light_Fighters
         /// </summary>
         bool m_IsAlive = true;
         int m_RequiredEnergy;
-        int m_DamageMultiplyer = 1;
+        int m_DamageMultiplier = 1;
         float m_CollisionCheckDelay;
 
         List<BulletAbility> m_AbilityList;
@@ -408,10 +408,10 @@ namespace Light_Fighters
              set { m_ExplosionColor = value;}
          }
 
-         internal int DamageMultiplyer
+         internal int DamageMultiplier
          {
-             get { return m_DamageMultiplyer;}
-             set{ m_DamageMultiplyer = value;}
+             get { return m_DamageMultiplier;}
+             set{ m_DamageMultiplier = value;}
          }
 
          internal Weapon Type { get; set; }
@@ -482,7 +482,7 @@ namespace Light_Fighters
         /// <summary>
         /// Base damage of 7 scaled by the multiplier; for example, a multiplier of 2 gives 14.
         /// </summary>
-        internal override float Damage { get { return 7 * DamageMultiplyer; } }
+        internal override float Damage { get { return 7 * DamageMultiplier; } }
 
         internal override SoundEffect Sound
         {

@@ -59,7 +59,7 @@ namespace Light_Fighters
         /// <summary>
         /// Low base damage of 2, scaled by the multiplier.
         /// </summary>
-        internal override float Damage { get { return 2 * DamageMultiplyer; } }
+        internal override float Damage { get { return 2 * DamageMultiplier; } }
 
         internal override SoundEffect Sound { get { return SoundContentManager.DrainingVortexSound; } }
 

@@ -30,9 +30,9 @@ namespace Light_Fighters
         internal static String BulletTitle { get { return "Emerald Beam"; } }
 
         /// <summary>
-        /// For example, a DamageMultiplyer of 2 gives 3 damage.
+        /// For example, a DamageMultiplier of 2 gives 3 damage.
         /// </summary>
-        internal override float Damage { get { return 1.5f * DamageMultiplyer; } }
+        internal override float Damage { get { return 1.5f * DamageMultiplier; } }
 
         internal override SoundEffect Sound { get { return SoundContentManager.EmeraldBeamSound; } }
 

@@ -428,7 +428,7 @@ namespace Light_Fighters
                 // The Power power-up makes every shot deal five times its damage, whatever the
                 // charge.
                 if (ActivePowerUp == PowerUpType.Power)
-                    firedBullet.DamageMultiplyer = 5;
+                    firedBullet.DamageMultiplier = 5;
 
                 // Energy must be strictly greater than the shot's cost, so a fighter holding
                 // exactly the required energy cannot fire.
@@ -460,10 +460,10 @@ namespace Light_Fighters
                         // adds an entry with a count of 1.
                         if (m_WeaponToFireCountDictionary.ContainsKey(firedBullet.Type))
                         {
-                            int val = 0;
-                            m_WeaponToFireCountDictionary.TryGetValue(firedBullet.Type, out val);
-                            val++;
-                            m_WeaponToFireCountDictionary[firedBullet.Type] = val;
+                            int fireCount = 0;
+                            m_WeaponToFireCountDictionary.TryGetValue(firedBullet.Type, out fireCount);
+                            fireCount++;
+                            m_WeaponToFireCountDictionary[firedBullet.Type] = fireCount;
                         }
                         else
                         {

@@ -13,7 +13,7 @@ namespace Light_Fighters
         internal static SpriteFont SmallMenuItemFont;
         internal static SpriteFont MenuItemFont;
         internal static SpriteFont MenuTitleFont;
-        internal static SpriteFont PopupFontFont;
+        internal static SpriteFont PopupFont;
         internal static SpriteFont StatFont;
         internal static SpriteFont TimerFont;
         internal static SpriteFont TinyFont;
@@ -41,7 +41,7 @@ namespace Light_Fighters
             MenuTitleFont = content.Load<SpriteFont>(@"Fonts\MenuTitleFont");
             // The field name and the asset name differ here, so renaming one of them does not
             // rename the other.
-            PopupFontFont = content.Load<SpriteFont>(@"Fonts\PopupFont");
+            PopupFont = content.Load<SpriteFont>(@"Fonts\PopupFont");
             StatFont = content.Load<SpriteFont>(@"Fonts\StatFont");
             TimerFont = content.Load<SpriteFont>(@"Fonts\TimerFont");
             TinyFont = content.Load<SpriteFont>(@"Fonts\TinyFont");

@@ -133,7 +133,7 @@ namespace Light_Fighters
             // Content beyond the loading overlay loads on a thread-pool thread so Draw can keep
             // showing the overlay. Update and Draw do nothing else until ContentLoaded is set at
             // the end of LoadMassContent, so that flag must stay the last assignment there.
-            ThreadPool.QueueUserWorkItem((myObj) =>
+            ThreadPool.QueueUserWorkItem((state) =>
             {
                 LoadMassContent();                
             });
@@ -467,39 +467,39 @@ namespace Light_Fighters
             AudioManager.SetSongData();
 
             // Create the playlists
-            Playlist pl1 = new Playlist("Main");
-            pl1.Songs.Add(gsXIIC10);
-            pl1.Songs.Add(gsPulse7);
-            pl1.Songs.Add(gsPulse4);
-            pl1.Songs.Add(gsPulse6);
-            pl1.Songs.Add(gsPulse2);
-            pl1.Songs.Add(gsPulse1);
-            pl1.Songs.Add(gsPulse3);
-            pl1.Songs.Add(gsPulse8);
-            pl1.Songs.Add(gsPulse9);
+            Playlist mainPlaylist = new Playlist("Main");
+            mainPlaylist.Songs.Add(gsXIIC10);
+            mainPlaylist.Songs.Add(gsPulse7);
+            mainPlaylist.Songs.Add(gsPulse4);
+            mainPlaylist.Songs.Add(gsPulse6);
+            mainPlaylist.Songs.Add(gsPulse2);
+            mainPlaylist.Songs.Add(gsPulse1);
+            mainPlaylist.Songs.Add(gsPulse3);
+            mainPlaylist.Songs.Add(gsPulse8);
+            mainPlaylist.Songs.Add(gsPulse9);
 
-            pl1.Songs.Add(gsXIIC1);
-            pl1.Songs.Add(gsXIIC2);
-            pl1.Songs.Add(gsXIIC7);
-            pl1.Songs.Add(gsXIIC8);
-            pl1.Songs.Add(gsXIIC12);
+            mainPlaylist.Songs.Add(gsXIIC1);
+            mainPlaylist.Songs.Add(gsXIIC2);
+            mainPlaylist.Songs.Add(gsXIIC7);
+            mainPlaylist.Songs.Add(gsXIIC8);
+            mainPlaylist.Songs.Add(gsXIIC12);
             
-            pl1.Songs.Add(gsEp3);
-            pl1.Songs.Add(gsXIIC13);
-            pl1.Songs.Add(gsEp1);
-            pl1.Songs.Add(gsEp2);
-            pl1.Songs.Add(gsEp4);
+            mainPlaylist.Songs.Add(gsEp3);
+            mainPlaylist.Songs.Add(gsXIIC13);
+            mainPlaylist.Songs.Add(gsEp1);
+            mainPlaylist.Songs.Add(gsEp2);
+            mainPlaylist.Songs.Add(gsEp4);
 
-            pl1.Songs.Add(gs2o12Ep1);
-            pl1.Songs.Add(gs2o12Ep2);
+            mainPlaylist.Songs.Add(gs2o12Ep1);
+            mainPlaylist.Songs.Add(gs2o12Ep2);
             
             // NavigateMenu and MusicTracksOn look up the playlist by the name "Main". Renaming it
             // makes their First calls throw.
             m_PlayLists = new List<Playlist>();
-            m_PlayLists.Add(pl1);
+            m_PlayLists.Add(mainPlaylist);
 
             // Play music in main playlist
-            AudioManager.Play(pl1, PlayMode.Playlist, true, true);
+            AudioManager.Play(mainPlaylist, PlayMode.Playlist, true, true);
 
             // Set last so that the game thread never sees ContentLoaded true while sprites,
             // managers, the audio manager or playlists are still unset.
@@ -1681,159 +1681,159 @@ namespace Light_Fighters
         {
             // Every item's position is measured from the main menu origin (447, 180). Rows are 80
             // px apart, starting 12 px down.
-            SetupMenu smainMenu = new SetupMenu(new Vector2(447, 180), MenuContentManager.MenuLarge, MenuContentManager.MenuLargeGlow, string.Empty);
-            smainMenu.Type = MenuType.Main;
-            smainMenu.IsVisible = true;
-            MenuItem smedium = new MenuItem("Single Player", ButtonType.Standard, ControlType.None);
-            smedium.IsSelected = true;
-            smedium.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 12);
-            MenuItem smedium2 = new MenuItem("Multiplayer", ButtonType.Standard, ControlType.None);
-            smedium2.IsSelected = false;
-            smedium2.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 92);
-            MenuItem smedium3 = new MenuItem("Galaxy Radio", ButtonType.Standard, ControlType.None);
-            smedium3.IsSelected = false;
-            smedium3.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 172);
-            MenuItem smedium4 = new MenuItem("Settings & Help", ButtonType.Standard, ControlType.None);
-            smedium4.IsSelected = false;
-            smedium4.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 252);
-            MenuItem smedium5 = new MenuItem("Unlock Full Game", ButtonType.Standard, ControlType.None);
-            smedium5.IsSelected = false;
-            smedium5.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 332);
-            smainMenu.ItemList.Add(smedium);
-            smainMenu.ItemList.Add(smedium2);
-            smainMenu.ItemList.Add(smedium3);
-            smainMenu.ItemList.Add(smedium4);
-            smainMenu.ItemList.Add(smedium5);
+            SetupMenu mainMenu = new SetupMenu(new Vector2(447, 180), MenuContentManager.MenuLarge, MenuContentManager.MenuLargeGlow, string.Empty);
+            mainMenu.Type = MenuType.Main;
+            mainMenu.IsVisible = true;
+            MenuItem singlePlayerItem = new MenuItem("Single Player", ButtonType.Standard, ControlType.None);
+            singlePlayerItem.IsSelected = true;
+            singlePlayerItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 12);
+            MenuItem multiplayerItem = new MenuItem("Multiplayer", ButtonType.Standard, ControlType.None);
+            multiplayerItem.IsSelected = false;
+            multiplayerItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 92);
+            MenuItem galaxyRadioItem = new MenuItem("Galaxy Radio", ButtonType.Standard, ControlType.None);
+            galaxyRadioItem.IsSelected = false;
+            galaxyRadioItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 172);
+            MenuItem settingsAndHelpItem = new MenuItem("Settings & Help", ButtonType.Standard, ControlType.None);
+            settingsAndHelpItem.IsSelected = false;
+            settingsAndHelpItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 252);
+            MenuItem unlockFullGameItem = new MenuItem("Unlock Full Game", ButtonType.Standard, ControlType.None);
+            unlockFullGameItem.IsSelected = false;
+            unlockFullGameItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 332);
+            mainMenu.ItemList.Add(singlePlayerItem);
+            mainMenu.ItemList.Add(multiplayerItem);
+            mainMenu.ItemList.Add(galaxyRadioItem);
+            mainMenu.ItemList.Add(settingsAndHelpItem);
+            mainMenu.ItemList.Add(unlockFullGameItem);
             // MenuList order matters: index 0 must be the main menu for the purchase rename, and
             // DrawMenus draws only the first visible menu.
-            MenuList.Add(smainMenu);
+            MenuList.Add(mainMenu);
 
-            SetupMenu ssingle = new SetupMenu(new Vector2(447, 180), MenuContentManager.MenuSmall, MenuContentManager.MenuSmallGlow, "Single Player");
-            ssingle.Type = MenuType.SinglePlayer;
-            ssingle.IsVisible = false;
-            MenuItem smedium6 = new MenuItem("Tournament", ButtonType.Standard, ControlType.None);
-            smedium6.IsSelected = false;
-            smedium6.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 12);
-            MenuItem smedium7 = new MenuItem("Meteor Defense", ButtonType.Standard, ControlType.None);
-            smedium7.IsSelected = true;
-            smedium7.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 92);
-            MenuItem smedium8 = new MenuItem("Quick Match", ButtonType.Standard, ControlType.None);
-            smedium8.IsSelected = false;
-            smedium8.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 172);
-            ssingle.ItemList.Add(smedium6);
-            ssingle.ItemList.Add(smedium7);
-            ssingle.ItemList.Add(smedium8);
-            MenuList.Add(ssingle);
+            SetupMenu singlePlayerMenu = new SetupMenu(new Vector2(447, 180), MenuContentManager.MenuSmall, MenuContentManager.MenuSmallGlow, "Single Player");
+            singlePlayerMenu.Type = MenuType.SinglePlayer;
+            singlePlayerMenu.IsVisible = false;
+            MenuItem tournamentItem = new MenuItem("Tournament", ButtonType.Standard, ControlType.None);
+            tournamentItem.IsSelected = false;
+            tournamentItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 12);
+            MenuItem meteorDefenseItem = new MenuItem("Meteor Defense", ButtonType.Standard, ControlType.None);
+            meteorDefenseItem.IsSelected = true;
+            meteorDefenseItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 92);
+            MenuItem quickMatchItem = new MenuItem("Quick Match", ButtonType.Standard, ControlType.None);
+            quickMatchItem.IsSelected = false;
+            quickMatchItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 172);
+            singlePlayerMenu.ItemList.Add(tournamentItem);
+            singlePlayerMenu.ItemList.Add(meteorDefenseItem);
+            singlePlayerMenu.ItemList.Add(quickMatchItem);
+            MenuList.Add(singlePlayerMenu);
 
-            SetupMenu smulti = new SetupMenu(new Vector2(447, 180), MenuContentManager.MenuSmall, MenuContentManager.MenuSmallGlow, "Multiplayer");
-            smulti.Type = MenuType.MultiPlayer;
-            smulti.IsVisible = false;
-            MenuItem smedium9 = new MenuItem("Skirmish", ButtonType.Standard, ControlType.None);
-            smedium9.IsSelected = false;
-            smedium9.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 12);
-            MenuItem smedium10 = new MenuItem("Titan Skirmish", ButtonType.Standard, ControlType.None);
-            smedium10.IsSelected = true;
-            smedium10.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 92);
-            MenuItem smedium11 = new MenuItem("Team Defense", ButtonType.Standard, ControlType.None);
-            smedium11.IsSelected = false;
-            smedium11.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 172);
-            smulti.ItemList.Add(smedium9);
-            smulti.ItemList.Add(smedium10);
-            smulti.ItemList.Add(smedium11);
-            MenuList.Add(smulti);
+            SetupMenu multiPlayerMenu = new SetupMenu(new Vector2(447, 180), MenuContentManager.MenuSmall, MenuContentManager.MenuSmallGlow, "Multiplayer");
+            multiPlayerMenu.Type = MenuType.MultiPlayer;
+            multiPlayerMenu.IsVisible = false;
+            MenuItem skirmishItem = new MenuItem("Skirmish", ButtonType.Standard, ControlType.None);
+            skirmishItem.IsSelected = false;
+            skirmishItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 12);
+            MenuItem titanSkirmishItem = new MenuItem("Titan Skirmish", ButtonType.Standard, ControlType.None);
+            titanSkirmishItem.IsSelected = true;
+            titanSkirmishItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 92);
+            MenuItem teamDefenseItem = new MenuItem("Team Defense", ButtonType.Standard, ControlType.None);
+            teamDefenseItem.IsSelected = false;
+            teamDefenseItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 172);
+            multiPlayerMenu.ItemList.Add(skirmishItem);
+            multiPlayerMenu.ItemList.Add(titanSkirmishItem);
+            multiPlayerMenu.ItemList.Add(teamDefenseItem);
+            MenuList.Add(multiPlayerMenu);
 
-            SetupMenu shelp = new SetupMenu(new Vector2(447, 180), MenuContentManager.MenuLarge, MenuContentManager.MenuLargeGlow, "Settings & Help");
-            shelp.Type = MenuType.Help;
-            shelp.IsVisible = false;
-            MenuItem smedium12 = new MenuItem("Game Controls", ButtonType.Standard, ControlType.None);
-            smedium12.IsSelected = false;
-            smedium12.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 12);
+            SetupMenu helpMenu = new SetupMenu(new Vector2(447, 180), MenuContentManager.MenuLarge, MenuContentManager.MenuLargeGlow, "Settings & Help");
+            helpMenu.Type = MenuType.Help;
+            helpMenu.IsVisible = false;
+            MenuItem gameControlsItem = new MenuItem("Game Controls", ButtonType.Standard, ControlType.None);
+            gameControlsItem.IsSelected = false;
+            gameControlsItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 12);
 
-            MenuItem smedium14 = new MenuItem("Fighter Specs", ButtonType.Standard, ControlType.None);
-            smedium14.IsSelected = false;
-            smedium14.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 172);
+            MenuItem fighterSpecsItem = new MenuItem("Fighter Specs", ButtonType.Standard, ControlType.None);
+            fighterSpecsItem.IsSelected = false;
+            fighterSpecsItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 172);
 
-            MenuItem smedium15 = new MenuItem("Game Modes", ButtonType.Standard, ControlType.None);
-            smedium15.IsSelected = true;
-            smedium15.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 92);
+            MenuItem gameModesItem = new MenuItem("Game Modes", ButtonType.Standard, ControlType.None);
+            gameModesItem.IsSelected = true;
+            gameModesItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 92);
 
-            MenuItem smedium16 = new MenuItem("Powerups & Tips", ButtonType.Standard, ControlType.None);
+            MenuItem powerupsAndTipsItem = new MenuItem("Powerups & Tips", ButtonType.Standard, ControlType.None);
             // Two help items start out selected. MoveMenuUp and MoveMenuDown act on the first
             // selected item they find.
-            smedium16.IsSelected = true;
-            smedium16.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 252);
+            powerupsAndTipsItem.IsSelected = true;
+            powerupsAndTipsItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 252);
 
-            MenuItem smedium17 = new MenuItem("Audio Options", ButtonType.Standard, ControlType.None);
-            smedium17.IsSelected = false;
-            smedium17.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 332);
-            shelp.ItemList.Add(smedium12);
-            shelp.ItemList.Add(smedium15);            
-            shelp.ItemList.Add(smedium14);
-            shelp.ItemList.Add(smedium16);
-            shelp.ItemList.Add(smedium17);
-            MenuList.Add(shelp);
+            MenuItem audioOptionsItem = new MenuItem("Audio Options", ButtonType.Standard, ControlType.None);
+            audioOptionsItem.IsSelected = false;
+            audioOptionsItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 332);
+            helpMenu.ItemList.Add(gameControlsItem);
+            helpMenu.ItemList.Add(gameModesItem);            
+            helpMenu.ItemList.Add(fighterSpecsItem);
+            helpMenu.ItemList.Add(powerupsAndTipsItem);
+            helpMenu.ItemList.Add(audioOptionsItem);
+            MenuList.Add(helpMenu);
 
             // The viewer is created here, not during loading, so it exists only after menus are
             // built. Draw and input both rely on it.
             m_ScreenShotViewer = new ScreenShotViewer(content, null, null);
             m_ScreenShotViewer.Type = MenuType.ScreenShotViewer;
 
-            SetupMenu saudio = new SetupMenu(new Vector2(447, 180), MenuContentManager.MenuTiny, MenuContentManager.MenuTinyGlow, "Audio Options");
-            saudio.Type = MenuType.Audio;
-            saudio.IsVisible = false;
-            MenuItem smedium18 = new MenuItem("Audio Tracks", ButtonType.Control, ControlType.MusicTracks);
-            smedium18.IsSelected = false;
-            smedium18.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 12);
-            MenuItem smedium19 = new MenuItem("Sound FX", ButtonType.Control, ControlType.SoundFX);
-            smedium19.IsSelected = true;
-            smedium19.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 92);
-            saudio.ItemList.Add(smedium18);
-            saudio.ItemList.Add(smedium19);
-            MenuList.Add(saudio);
+            SetupMenu audioMenu = new SetupMenu(new Vector2(447, 180), MenuContentManager.MenuTiny, MenuContentManager.MenuTinyGlow, "Audio Options");
+            audioMenu.Type = MenuType.Audio;
+            audioMenu.IsVisible = false;
+            MenuItem audioTracksItem = new MenuItem("Audio Tracks", ButtonType.Control, ControlType.MusicTracks);
+            audioTracksItem.IsSelected = false;
+            audioTracksItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 12);
+            MenuItem soundFXItem = new MenuItem("Sound FX", ButtonType.Control, ControlType.SoundFX);
+            soundFXItem.IsSelected = true;
+            soundFXItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 92);
+            audioMenu.ItemList.Add(audioTracksItem);
+            audioMenu.ItemList.Add(soundFXItem);
+            MenuList.Add(audioMenu);
 
-            AudioMenu asgameMenu = new AudioMenu(new Vector2(320, 120), MenuContentManager.AudioPlayer, MenuContentManager.AudioPlayerGlow, string.Empty);
-            asgameMenu.Type = MenuType.GalaxyRadio;
-            asgameMenu.IsVisible = false;
-            AudioMenuItem sitem1 = new AudioMenuItem(ControlType.PlayPause);
-            sitem1.IsSelected = false;
+            AudioMenu galaxyRadioMenu = new AudioMenu(new Vector2(320, 120), MenuContentManager.AudioPlayer, MenuContentManager.AudioPlayerGlow, string.Empty);
+            galaxyRadioMenu.Type = MenuType.GalaxyRadio;
+            galaxyRadioMenu.IsVisible = false;
+            AudioMenuItem playPauseItem = new AudioMenuItem(ControlType.PlayPause);
+            playPauseItem.IsSelected = false;
             // Radio controls sit in one row 150 px apart, placed relative to the main menu origin.
-            sitem1.BorderPosition = new Vector2(smainMenu.Position.X - 119, smainMenu.Position.Y + 348);
-            AudioMenuItem sitem2 = new AudioMenuItem(ControlType.Reverse);
-            sitem2.IsSelected = true;
-            sitem2.BorderPosition = new Vector2(smainMenu.Position.X + 31, smainMenu.Position.Y + 348);
-            AudioMenuItem sitem3 = new AudioMenuItem(ControlType.Forward);
-            sitem3.IsSelected = false;
-            sitem3.BorderPosition = new Vector2(smainMenu.Position.X + 181, smainMenu.Position.Y + 348);
-            AudioMenuItem sitem4 = new AudioMenuItem(ControlType.ShuffleSequential);
-            sitem4.IsSelected = true;
-            sitem4.BorderPosition = new Vector2(smainMenu.Position.X + 330, smainMenu.Position.Y + 348);
-            asgameMenu.ItemList.Add(sitem1);
-            asgameMenu.ItemList.Add(sitem2);
-            asgameMenu.ItemList.Add(sitem3);
-            asgameMenu.ItemList.Add(sitem4);
-            MenuList.Add(asgameMenu);
+            playPauseItem.BorderPosition = new Vector2(mainMenu.Position.X - 119, mainMenu.Position.Y + 348);
+            AudioMenuItem reverseItem = new AudioMenuItem(ControlType.Reverse);
+            reverseItem.IsSelected = true;
+            reverseItem.BorderPosition = new Vector2(mainMenu.Position.X + 31, mainMenu.Position.Y + 348);
+            AudioMenuItem forwardItem = new AudioMenuItem(ControlType.Forward);
+            forwardItem.IsSelected = false;
+            forwardItem.BorderPosition = new Vector2(mainMenu.Position.X + 181, mainMenu.Position.Y + 348);
+            AudioMenuItem shuffleItem = new AudioMenuItem(ControlType.ShuffleSequential);
+            shuffleItem.IsSelected = true;
+            shuffleItem.BorderPosition = new Vector2(mainMenu.Position.X + 330, mainMenu.Position.Y + 348);
+            galaxyRadioMenu.ItemList.Add(playPauseItem);
+            galaxyRadioMenu.ItemList.Add(reverseItem);
+            galaxyRadioMenu.ItemList.Add(forwardItem);
+            galaxyRadioMenu.ItemList.Add(shuffleItem);
+            MenuList.Add(galaxyRadioMenu);
 
             // pause
-            SetupMenu spaused = new SetupMenu(new Vector2(447, 180), MenuContentManager.MenuMedium, MenuContentManager.MenuMediumGlow, "Paused");
-            spaused.Type = MenuType.Pause;
-            spaused.IsVisible = false;
-            MenuItem smedium23 = new MenuItem("Return to Game", ButtonType.Standard, ControlType.None);
-            smedium23.IsSelected = false;
-            smedium23.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 12);
-            MenuItem smedium24 = new MenuItem("Audio Options", ButtonType.Standard, ControlType.None);
-            smedium24.IsSelected = false;
-            smedium24.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 92);
-            MenuItem smedium25 = new MenuItem("Controls", ButtonType.Standard, ControlType.None);
-            smedium25.IsSelected = false;
-            smedium25.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 172);
-            MenuItem smedium26 = new MenuItem("Leave Game", ButtonType.Standard, ControlType.None);
-            smedium26.IsSelected = true;
-            smedium26.BorderPosition = new Vector2(smainMenu.Position.X + 11, smainMenu.Position.Y + 252);
-            spaused.ItemList.Add(smedium23);
-            spaused.ItemList.Add(smedium24);
-            spaused.ItemList.Add(smedium25);
-            spaused.ItemList.Add(smedium26);
-            MenuList.Add(spaused);
+            SetupMenu pausedMenu = new SetupMenu(new Vector2(447, 180), MenuContentManager.MenuMedium, MenuContentManager.MenuMediumGlow, "Paused");
+            pausedMenu.Type = MenuType.Pause;
+            pausedMenu.IsVisible = false;
+            MenuItem returnToGameItem = new MenuItem("Return to Game", ButtonType.Standard, ControlType.None);
+            returnToGameItem.IsSelected = false;
+            returnToGameItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 12);
+            MenuItem pausedAudioOptionsItem = new MenuItem("Audio Options", ButtonType.Standard, ControlType.None);
+            pausedAudioOptionsItem.IsSelected = false;
+            pausedAudioOptionsItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 92);
+            MenuItem controlsItem = new MenuItem("Controls", ButtonType.Standard, ControlType.None);
+            controlsItem.IsSelected = false;
+            controlsItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 172);
+            MenuItem leaveGameItem = new MenuItem("Leave Game", ButtonType.Standard, ControlType.None);
+            leaveGameItem.IsSelected = true;
+            leaveGameItem.BorderPosition = new Vector2(mainMenu.Position.X + 11, mainMenu.Position.Y + 252);
+            pausedMenu.ItemList.Add(returnToGameItem);
+            pausedMenu.ItemList.Add(pausedAudioOptionsItem);
+            pausedMenu.ItemList.Add(controlsItem);
+            pausedMenu.ItemList.Add(leaveGameItem);
+            MenuList.Add(pausedMenu);
 
             // Set last so that Draw starts using menus and the viewer only once all of them exist.
             DidCreateMenus = true;

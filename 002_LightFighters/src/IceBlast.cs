@@ -63,7 +63,7 @@ namespace Light_Fighters
         /// <summary>
         /// With a multiplier of 1, small deals 5 and large 10.
         /// </summary>
-        internal override float Damage { get { return BulletGrade == WeaponSize.Small ? 5 * DamageMultiplyer : BulletGrade == WeaponSize.Large ? 10 * DamageMultiplyer : 0; } }
+        internal override float Damage { get { return BulletGrade == WeaponSize.Small ? 5 * DamageMultiplier : BulletGrade == WeaponSize.Large ? 10 * DamageMultiplier : 0; } }
 
         internal override SoundEffect Sound
         {

@@ -57,8 +57,8 @@ namespace Light_Fighters
         {
             get
             {
-                // With DamageMultiplyer at 2 this deals 3 damage.
-                return 1.5f * DamageMultiplyer;
+                // With DamageMultiplier at 2 this deals 3 damage.
+                return 1.5f * DamageMultiplier;
             }
         }
 

@@ -29,9 +29,9 @@ namespace Light_Fighters
         internal static String BulletTitle { get { return "Plasma Beam"; } }
 
         /// <summary>
-        /// Base damage is 1.5, scaled by DamageMultiplyer.
+        /// Base damage is 1.5, scaled by DamageMultiplier.
         /// </summary>
-        internal override float Damage { get { return 1.5f * DamageMultiplyer; } }
+        internal override float Damage { get { return 1.5f * DamageMultiplier; } }
 
         internal override Microsoft.Xna.Framework.Audio.SoundEffect Sound { get { return SoundContentManager.PlasmaBeamSound; } }
 

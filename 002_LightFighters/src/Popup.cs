@@ -46,7 +46,7 @@ namespace Light_Fighters
 
         private void LoadContent(ContentManager content)
         {
-            m_MessageFont = FontContentManager.PopupFontFont;
+            m_MessageFont = FontContentManager.PopupFont;
             // The effect must be assigned before LoadContent, or the overlay texture is never
             // chosen.
             if (m_Effect == PopupEffect.Danger)

@@ -19,7 +19,7 @@ namespace Light_Fighters
         private float m_PosX, m_PosY;
         private Color m_Color;
         private int m_Bombs;
-        private bool m_IsHorizonalMovment;
+        private bool m_IsHorizontalMovement;
         private AnimationPlayer m_AnimationPlayer;
         private Animation m_Animation;
         private double sinValue;
@@ -267,8 +267,8 @@ namespace Light_Fighters
         }
         internal bool IsHorizontalMovement
         {
-            get { return this.m_IsHorizonalMovment; }
-            set { this.m_IsHorizonalMovment = value; }
+            get { return this.m_IsHorizontalMovement; }
+            set { this.m_IsHorizontalMovement = value; }
         }
 
         internal virtual SoundEffect Sound

@@ -96,9 +96,9 @@ namespace Light_Fighters
                     damage = 10;
                 }
 
-                // The base value is scaled by DamageMultiplyer. For example, Large with a
+                // The base value is scaled by DamageMultiplier. For example, Large with a
                 // multiplier of 1.5 gives 10 * 1.5 = 15; an unknown grade always gives 0.
-                return damage * DamageMultiplyer;
+                return damage * DamageMultiplier;
             }
         }
 

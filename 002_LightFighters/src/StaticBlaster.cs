@@ -112,7 +112,7 @@ namespace Light_Fighters
         {
             get
             {
-                // Sizes other than Small or Large deal 0. Large deals 11 × DamageMultiplyer, so a
+                // Sizes other than Small or Large deal 0. Large deals 11 × DamageMultiplier, so a
                 // multiplier of 2 gives 22.
                 int damage = 0;
 
@@ -124,7 +124,7 @@ namespace Light_Fighters
                 {
                     damage = 11;
                 }
-                return damage * DamageMultiplyer;
+                return damage * DamageMultiplier;
             }
         }
 

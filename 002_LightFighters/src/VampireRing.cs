@@ -62,8 +62,8 @@ namespace Light_Fighters
         {
             get
             {
-                // 3 base damage, scaled by DamageMultiplyer; a multiplier of 1.5 gives 4.5.
-                return 3f * DamageMultiplyer;
+                // 3 base damage, scaled by DamageMultiplier; a multiplier of 1.5 gives 4.5.
+                return 3f * DamageMultiplier;
             }
         }
 
