@@ -90,7 +90,7 @@ namespace Light_Fighters
                 {
                     damage = 12;
                 }
-                return ((float)damage * DamageMultiplier);
+                return damage * DamageMultiplier;
             }
         }
 

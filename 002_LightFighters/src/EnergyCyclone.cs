@@ -100,7 +100,7 @@ namespace Light_Fighters
                 {
                     damage = 12;
                 }
-                return ((float)damage * DamageMultiplier);
+                return damage * DamageMultiplier;
             }
         }
 

@@ -10,9 +10,7 @@ namespace Light_Fighters
 
             // This scales NextDouble's range of 0 inclusive to 1 exclusive, so the result lies in
             // [minValue, maxValue). For example, 0.5 with a range of 2 to 6 gives 4.
-            float value = (float)(random.NextDouble()) * (maxValue - minValue) + minValue;
-
-            return value;
+            return (float)random.NextDouble() * (maxValue - minValue) + minValue;
 
         }
 

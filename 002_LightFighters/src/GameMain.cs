@@ -2067,7 +2067,7 @@ namespace Light_Fighters
             {
                 // Clamped to 60 to 255. Reaching a limit reverses the pulse direction that
                 // IncrementAlphaSeed follows.
-                m_AlphaSeed = (int)MathHelper.Clamp(value, m_MinAlpha, m_MaxAlpha);
+                m_AlphaSeed = MathHelper.Clamp(value, m_MinAlpha, m_MaxAlpha);
 
                 if (m_AlphaSeed == m_MaxAlpha)
                     m_IsIncreasingAlpha = false;
@@ -2104,7 +2104,7 @@ namespace Light_Fighters
             set
             {
                 // Clamped to 175 to 255, so the sun and logo never fade below that level.
-                m_SunAlphaSeed = (int)MathHelper.Clamp(value, m_MinSunAlpha, m_MaxSunAlpha);
+                m_SunAlphaSeed = MathHelper.Clamp(value, m_MinSunAlpha, m_MaxSunAlpha);
 
                 if (m_SunAlphaSeed == m_MaxSunAlpha)
                     m_IsIncreasingSunAlpha = false;

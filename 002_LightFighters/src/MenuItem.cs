@@ -288,7 +288,7 @@ namespace Light_Fighters
                  // Out-of-range values are clamped first, so the direction flips exactly when a
                  // bound is reached. Setting TextSeed from outside also changes the pulse
                  // direction.
-                 m_AlphaSeed = (int)MathHelper.Clamp((float)value, m_MinAlpha, m_MaxAlpha);
+                 m_AlphaSeed = MathHelper.Clamp(value, m_MinAlpha, m_MaxAlpha);
 
                  //Restrict the alpha value for display
                  if (m_AlphaSeed == m_MaxAlpha)
